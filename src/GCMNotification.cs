@@ -1,0 +1,95 @@
+using System;
+using Android.App;
+using Android.Media;
+using Android.OS;
+using Android.Content;
+using Android.Gms.Gcm;
+using System.Threading.Tasks;
+using System.Linq;
+using AuditApp.Common.UI;
+using UrlImageViewHelper;
+using Android.Widget;
+
+namespace com.ralrira.calrarex.manager
+{
+	/// <summary>
+	/// Not exported; it receives GCM push messages delivered through Play Services.
+	/// </summary>
+	[Service (Exported = false), IntentFilter (new [] { "com.google.android.c2dm.intent.RECEIVE" })]
+	public class GCMNotification : GcmListenerService
+	{
+
+
+
+		public override void OnMessageReceived (string from, Bundle data)
+		{
+
+			// The payload is "title|text", and anything after a second '|' is dropped. If there is
+			// no '|', reading index 1 throws.
+			var strData = data.GetString ("message").Split ('|');
+			string strMessage = strData [1].ToString ();
+			string strTitle = strData [0].ToString ();
+			ProcessMessage (strMessage, strTitle);
+		}
+
+		void ProcessMessage (string message, string title)
+		{
+
+			// Titles are compared in lower case. "notify" and "update" only show a notification,
+			// and a title that matches none of these checks is ignored.
+			if (title.ToLower ().Equals ("notify") || title.ToLower ().Equals ("update")) {
+
+				UINotificationManager.SetNotification ("Provisional Learners Guide", message, title, 0);
+
+
+			}
+
+			if (title.ToLower ().Equals ("activate")) {
+				DoWork ();
+
+
+			}
+			if (title.ToLower ().Equals ("images")) {
+				UILogic.SyncImageRecords ();
+			}
+
+			if (title.ToLower ().Equals ("sync")) {
+			
+				try {
+					Task.Factory.StartNew (async () => {
+						int intX = await UILogic.SyncData (1);
+						return intX;
+					});
+
+				} catch {
+				
+				}
+
+			}
+
+
+
+
+		}
+
+
+
+		// Only the first stored Person is activated. If no person is stored, nothing changes and
+		// no notification is shown.
+		public void DoWork ()
+		{
+
+			IRepository<Person> _repo = new Repository<Person> ();
+			var _person = _repo.Get ().FirstOrDefault ();
+			if (_person != null) {
+				_person.Activated = true;
+				_repo.Update (_person);
+				UINotificationManager.SetNotification ("Provisional Learners Guide", "Your profile have been activated. ", "notify",0);
+
+
+			}
+
+		}
+
+	}
+}

@@ -1,0 +1,312 @@
+using Android.App;
+using Android.OS;
+using Android.Views;
+using Android.Runtime;
+using Android.Text.Method;
+using Android.Content;
+using Android.Net;
+using Android.Preferences;
+using Android.Text;
+using Android.Widget;
+using System;
+using System.Linq;
+using System.Net.NetworkInformation;
+using System.Net.Http;
+using System.Net.Http.Headers;
+using Newtonsoft.Json;
+using SQLite;
+using System.IO;
+using com.ralrira.calrarex.manager.ListAdapters;
+using Android.Gestures;
+using Android.Util;
+using UrlImageViewHelper;
+using Android.Media;
+using AuditApp.Android;
+
+namespace com.ralrira.calrarex.manager
+{
+    [Activity(Label = "Provisional Learners Guide")]
+    public class TrainingActivity : Activity
+    {
+        MenuHandler menu = new MenuHandler();
+        IRepository<Training> _repo = new Repository<Training>();
+        private IRepository<PersonTraining> _repo2 = new Repository<PersonTraining>();
+        GestureDetector gestureDetector;
+        GestureListener gestureListener;
+
+        ListView menuListView;
+        MenuListAdapterClass objAdapterMenu;
+        ImageView menuIconImageView;
+
+        int intDisplayWidth;
+        bool isSingleTapFired;
+
+        TextView txtActionBarText, txtPageName, txtDescription;
+        ImageView btnDescExpander;
+
+        IRepository<Questionnaire> _repo3 = new Repository<Questionnaire>();
+
+        ProgressDialog dialog;
+        protected override void OnCreate(Bundle bundle)
+        {
+            base.OnCreate(bundle);
+            Window.RequestFeature(WindowFeatures.NoTitle);
+            SetContentView(Resource.Layout.trainingview);
+
+            FnInitialization();
+            TapEvent();
+            FnBindMenu();
+
+            ListView list = FindViewById<ListView>(Resource.Id.viewSwitcher2);
+            var data = _repo.Get<Training>().ToList();
+            var counter = _repo2.Get<PersonTrainingAttempt>().Where(x => x.Completed.Equals(true)).ToList().Count();
+            if (counter > 0 && counter % 5 == 0)
+            {
+                try
+                {
+                    AndroidPlaystoreAudit.Instance.ShowPrompt(this);
+                }
+                catch { }
+            }
+            if (data.ToList().Count.Equals(0))
+            {
+                var t = Toast.MakeText(Application.Context, "Syncing tests to the device, you wil get confirmation once done.", ToastLength.Short);
+                t.Show();
+            }
+            var items = data.Select((b, i) => new TrainingModel()
+            {
+                Id = b.Id,
+                Title = b.Title,
+                Free = b.Free,
+                QuestionCount = _repo3.Get().Count(x => x.TrainingId.Equals(b.Id)),
+                Attempt = _repo2.Get().Count(x => x.TrainingId.Equals(b.Id)),
+            }).ToList();
+            items = items.Where(x => x.QuestionCount > 0).ToList();
+            var adapter = new TrainingAdapter(this, items.ToList());
+            list.Adapter = adapter;
+            list.ItemClick += List_ItemClick;
+
+            btnDescExpander = FindViewById<ImageView>(Resource.Id.btnDescExpander);
+            btnDescExpander.Click += async (sender, e) =>
+            {
+                var cm = (ConnectivityManager)GetSystemService(Context.ConnectivityService);
+                NetworkInfo ai = cm.ActiveNetworkInfo;
+
+                if (ai != null && ai.IsConnected)
+                {
+                    if (!UILogic.iSServerReachable())
+                    {
+                        Toast.MakeText(Application.Context, "Tap on the sync button below to load tests", ToastLength.Short).Show();
+                        return;
+                    }
+                    dialog = new ProgressDialog(this);
+                    dialog.Indeterminate = true;
+                    dialog.SetProgressStyle(ProgressDialogStyle.Spinner);
+                    dialog.SetMessage("Loading... Please wait...");
+                    dialog.SetCancelable(false);
+                    dialog.Show();
+                    var result = await UILogic.SyncData();
+                    if (result > 0)
+                    {
+                        data = _repo.Get<Training>().ToList();
+                        items = data.Select(b => new TrainingModel()
+                        {
+                            Id = b.Id,
+                            Title = b.Title,
+                            Free = b.Free,
+                            QuestionCount = _repo3.Get().Count(x => x.TrainingId.Equals(b.Id)),
+                            Attempt = _repo2.Get().Count(x => x.TrainingId.Equals(b.Id)),
+                        }).ToList();
+                        items = items.Where(x => x.QuestionCount > 0).ToList();
+                        adapter = new TrainingAdapter(this, items.ToList());
+                        list.Adapter = adapter;
+                    }
+                    dialog.Hide();
+                }
+                else
+                {
+                    Toast t = Toast.MakeText(this, "No active internet connection found. Please make sure you are connected to internet", ToastLength.Short);
+                    t.Show();
+                }
+            };
+        }
+
+        public override void OnBackPressed()
+        {
+            base.OnBackPressed();
+            Intent myIntent = new Intent(this, typeof(MainActivity));
+            this.StartActivity(myIntent);
+            this.Finish();
+        }
+
+        private void List_ItemClick(object sender, AdapterView.ItemClickEventArgs e)
+        {
+
+            var counter = _repo2.Get().Where(x => x.Completed.Equals(true)).ToList().Count();
+
+            if (!UILogic.IsLoggedUser() && counter > 0)
+            {
+                AlertDialog.Builder alert = new AlertDialog.Builder(this);
+                alert.SetMessage("Kindly Complete the registration form. This will enable you to automatically recieve updates from the system. ");
+                alert.SetNeutralButton("Register", (a, b) =>
+                {
+                    StartActivity(typeof(ProfileActivity));
+                    Finish();
+                    return;
+                });
+                alert.Create().Show();
+                return;
+            }
+
+            int trainingId = Convert.ToInt16(e.Id);
+            var data = _repo.Get().ToList();
+            var audit = data.FirstOrDefault(x => x.Id.Equals(trainingId));
+
+            if (!audit.Free)
+            {
+                var person = UILogic.GetLoggedUser();
+                if (person.Activated.Equals(false))
+                {
+                    var cm = (ConnectivityManager)GetSystemService(Context.ConnectivityService);
+                    NetworkInfo ai = cm.ActiveNetworkInfo;
+
+                    if (ai != null && ai.IsConnected)
+                    {
+                        var client = new HttpClient();
+
+                        var request = client.GetAsync(UILogic.BaseURL() + "/api/person/ActivationProcess");
+                        var response = request.Result.Content.ReadAsStringAsync();
+                        var jsonoutput = JsonConvert.DeserializeObject<PostDataResult>(response.Result.ToString());
+
+                        AlertDialog.Builder alert = new AlertDialog.Builder(this);
+                        alert.SetMessage(jsonoutput.Message);
+                        alert.SetNeutralButton("Okay", (a, b) =>
+                        {
+                            return;
+                        });
+                        alert.Create().Show();
+                        return;
+                    }
+                    else
+                    {
+                        Toast t = Toast.MakeText(this, "No active internet connection found. Please make sure you are connected to internet", ToastLength.Short);
+                        t.Show();
+                        return;
+                    }
+                }
+            }
+
+            var training = _repo2.Get().FirstOrDefault(x => x.TrainingId.Equals(audit.Id) && x.Completed.Equals(false));
+            if (training == null)
+            {
+                PersonTraining pa = new PersonTraining();
+                pa.AttemptNumber = _repo2.Get().Count(x => x.TrainingId.Equals(audit.Id)) + 1; // +1 for new attempt
+                pa.TokenId = Guid.NewGuid();
+                pa.TrainingId = audit.Id;
+                pa.Score = 0;
+                pa.Completed = false;
+                pa.DateCreated = DateTime.Now;
+                _repo2.Insert(pa);
+            }
+
+            training = _repo2.Get().FirstOrDefault(x => x.TrainingId.Equals(audit.Id) && x.Completed.Equals(false)); // continue in-progress attempt
+
+            Intent myIntent = new Intent(this, typeof(CompleteTrainingActivity));
+            myIntent.PutExtra("trainingId", training.Id.ToString());
+            this.StartActivity(myIntent); 
+        }
+
+        private void FnInitialization()
+        {
+
+            gestureListener = new GestureListener();
+            gestureListener.LeftEvent += GestureLeft;
+            gestureListener.RightEvent += GestureRight;
+            gestureListener.SingleTapEvent += SingleTap;
+            gestureDetector = new GestureDetector(this, gestureListener);
+
+            menuListView = FindViewById<ListView>(Resource.Id.listViewMenu);
+            menuIconImageView = FindViewById<ImageView>(Resource.Id.menuIconImageView);
+            txtActionBarText = FindViewById<TextView>(Resource.Id.txtActionBarText);
+            txtDescription = FindViewById<TextView>(Resource.Id.txtDescription);
+
+            Android.Views.Display display = this.WindowManager.DefaultDisplay;
+            Android.Graphics.Point size = new Android.Graphics.Point();
+            display.GetSize(size);
+            intDisplayWidth = size.X;
+            intDisplayWidth -= intDisplayWidth / 3;
+
+            using (RelativeLayout.LayoutParams linearLayoutParam = (RelativeLayout.LayoutParams)menuListView.LayoutParameters)
+            {
+                linearLayoutParam.Width = intDisplayWidth;
+                linearLayoutParam.Height = ViewGroup.LayoutParams.MatchParent;
+                menuListView.LayoutParameters = linearLayoutParam;
+            }
+
+
+        }
+
+        private void TapEvent()
+        {
+            menuIconImageView.Click += delegate
+            {
+                if (isSingleTapFired == false)
+                {
+                    menu.FnToggleMenu(menuListView);
+                    isSingleTapFired = false;
+                }
+            };
+
+        }
+
+        private void FnBindMenu()
+        {
+            MenuHandler objMenuHandler = new MenuHandler(this, this);
+            if (objAdapterMenu != null)
+            {
+                objAdapterMenu.actionMenuSelected -= objMenuHandler.FnMenuSelected;
+                objAdapterMenu = null;
+            }
+
+            objAdapterMenu = new MenuListAdapterClass(this, UILogic.strMnuText(), UILogic.strMnuUrl());
+            objAdapterMenu.actionMenuSelected += objMenuHandler.FnMenuSelected;
+            menuListView.Adapter = objAdapterMenu;
+
+        }
+        void GestureLeft()
+        {
+            if (menuListView.IsShown == false)
+            {
+                menu.FnToggleMenu(menuListView);
+            }
+            isSingleTapFired = false;
+        }
+
+        void GestureRight()
+        {
+            if (menuListView.IsShown == true)
+            {
+                menu.FnToggleMenu(menuListView);
+            }
+            isSingleTapFired = false;
+        }
+
+        void SingleTap()
+        {
+            if (menuListView.IsShown == true)
+            {
+                menu.FnToggleMenu(menuListView);
+                isSingleTapFired = true;
+            }
+            else
+            {
+                isSingleTapFired = false;
+            }
+        }
+        public override bool DispatchTouchEvent(MotionEvent ev)
+        {
+            gestureDetector.OnTouchEvent(ev);
+            return base.DispatchTouchEvent(ev);
+        }
+    }
+}

@@ -1,0 +1,249 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using System.Text;
+using System.Net;
+using System.Net.NetworkInformation;
+using System.Net.Http;
+using Newtonsoft.Json;
+using Android.Content;
+using Android.Views.InputMethods;
+using SQLite;
+using System.IO;
+using System.Threading.Tasks;
+
+namespace com.ralrira.calrarex.manager
+{
+    public class UILogic
+    {
+        public static string BaseURL()
+        {
+            return "http://api.provisional.example";
+        }
+
+        public static string SiteuRL()
+        {
+            return "http://www.provisional.example";
+        }
+
+        public static string DBName()
+        {
+            return "Provisional.db";
+        }
+
+        public static string AppTitle()
+        {
+            return "Provisional Leaners Guide";
+        }
+
+        public static bool iSServerReachable()
+        {
+            try
+            {
+                Ping myPing = new Ping();
+                String host = "www.google.com";
+                PingReply reply = myPing.Send(host);
+                if (reply.Status == IPStatus.Success)
+                {
+                    return true;
+                }
+                else
+                {
+                    return false;
+                }
+            }
+            catch
+            {
+                return false;
+            }
+        }
+
+        public static Person GetLoggedUser()
+        {
+            try
+            {
+                var documents = System.Environment.GetFolderPath(System.Environment.SpecialFolder.MyDocuments);
+                var dbPath = Path.Combine(documents, DBName());
+                var _database = new SQLite.SQLiteConnection(dbPath);
+                var today = DateTime.Now;
+                return (_database.Table<Person>().Select(b => b)).FirstOrDefault();
+            }
+            catch
+            {
+                return new Person();
+            }
+        }
+
+        public static bool IsLoggedUser()
+        {
+            try
+            {
+                var documents = System.Environment.GetFolderPath(System.Environment.SpecialFolder.MyDocuments);
+                var dbPath = Path.Combine(documents, DBName());
+                var _database = new SQLite.SQLiteConnection(dbPath);
+                var today = DateTime.Now;
+                var auth = (_database.Table<Person>().Select(b => b)).FirstOrDefault();
+                if (auth.Id > 0)
+                {
+                    return true;
+                }else
+                {
+                    return false;
+                }
+            }
+            catch
+            {
+                return false;
+            }
+        }
+
+
+        public static String[] strMnuText()
+        {
+            string profile = "Register";
+            var data = UILogic.GetLoggedUser();
+            if (data != null && data.Id > 0)
+            {
+                profile = data.FirstName;
+            }
+            String[] mnuText = new String[] { 
+                profile,
+                "Dashboard" , 
+                "ScoreBoard" ,
+                "Take Test" , 
+                "My Results" , 
+                "Notifications" ,
+                "Share the App",
+                "Close" 
+            };
+            return mnuText;
+        }
+
+        public static int[] strMnuUrl()
+        {
+            int[] mnuUrl = new int[] {
+                Resource.Drawable.user_in,
+                Resource.Drawable.panel,
+                Resource.Drawable.error_list,
+                Resource.Drawable.menu_tests,
+                Resource.Drawable.tree,
+                Resource.Drawable.info,
+                Resource.Drawable.share, 
+                Resource.Drawable.logout
+            };
+
+            return mnuUrl;
+        }
+
+        public static void SyncImageRecords()
+        {
+            IRepository<Questionnaire> _repo3 = new Repository<Questionnaire>();
+            var questions = _repo3.Get<Questionnaire>(x => x.TrainingId > 0).ToList();
+            var records = questions.Where(x => !String.IsNullOrEmpty(x.QuestionImage)).ToList();
+            var sysPath = Environment.GetFolderPath(Environment.SpecialFolder.MyDocuments);
+            string localfileUrl = Path.Combine(sysPath, "K53_Images");
+            string[] localfileEntries;
+            localfileEntries = Directory.GetFiles(localfileUrl);
+            foreach (Questionnaire question in records)
+            {
+                string path = Path.Combine(localfileUrl, question.QuestionImage);
+                if(IsInsideFolder(localfileUrl, path) && File.Exists(path))
+                {
+                    var imageModel = new ImageUploadModel();
+                    imageModel.FileName = question.QuestionImage;
+                    imageModel.ImageFile = File.ReadAllBytes(path);
+                    MultipartFormDataContent form = new MultipartFormDataContent();
+                    var jsonToSend = Newtonsoft.Json.JsonConvert.SerializeObject(imageModel, new Newtonsoft.Json.JsonSerializerSettings { ContractResolver = new Newtonsoft.Json.Serialization.CamelCasePropertyNamesContractResolver() });
+                    form.Add(new StringContent(jsonToSend, Encoding.UTF8, "application/json"), "imageset");
+                    var file = new ByteArrayContent(imageModel.ImageFile);
+                    file.Headers.ContentType = new System.Net.Http.Headers.MediaTypeHeaderValue("image/png");
+                    form.Add(file, "image1", DateTime.Now.ToFileTime().ToString());
+                    var response = new HttpClient().PostAsync(BaseURL() + "/api/Person/SynImagesFromDevices", form).Result;
+                    var response2 = response.Content.ReadAsStringAsync().Result;
+                    var isWorked = response.IsSuccessStatusCode;
+                }
+            }
+        }
+
+        public static async Task<int> SyncData(int mode=0)
+        {
+            var documents = System.Environment.GetFolderPath(System.Environment.SpecialFolder.MyDocuments);
+            var dbPath = Path.Combine(documents, DBName());
+            var _database = new SQLite.SQLiteConnection(dbPath);
+            var client = new HttpClient();
+            /* Remove previous records */
+            _database.Execute("DELETE FROM Training ");
+            _database.Execute("DELETE FROM Questionnaire ");
+            _database.Execute("DELETE FROM QuestionnaireAnswerOption ");
+            /* this is to load training */
+            var result = await client.GetAsync(BaseURL()+"/api/training");
+            var response2 = result.Content.ReadAsStringAsync();
+            var jsonoutput = JsonConvert.DeserializeObject<List<Training>>(response2.Result.ToString());
+            if (jsonoutput.ToList().Count > 0)
+            {
+                var repo = new Repository<Training>();
+                repo.InsertMultiple(jsonoutput);
+            }
+            /* this is to load training questions */
+            result = await client.GetAsync(BaseURL()+"/api/Questionnaire");
+            var response3 = result.Content.ReadAsStringAsync();
+            var questions = JsonConvert.DeserializeObject<List<Questionnaire>>(response3.Result.ToString());
+            if (questions.ToList().Count > 0)
+            {
+                var repo2 = new Repository<Questionnaire>();
+                repo2.InsertMultiple(questions);
+            }
+            /* this is to load training questions options */
+            result = await client.GetAsync(BaseURL()+"/api/QuestionnaireAnswerOption");
+            var response4 = result.Content.ReadAsStringAsync();
+            var options = JsonConvert.DeserializeObject<List<QuestionnaireAnswerOption>>(response4.Result.ToString());
+            if (options.ToList().Count > 0)
+            {
+                var repo3 = new Repository<QuestionnaireAnswerOption>();
+                repo3.InsertMultiple(options);
+            }
+            /* START DOWNLOADING IMAGES */
+            try
+            {
+                var records = questions.Where(x => !String.IsNullOrEmpty(x.QuestionImage)).ToList();
+                var documents2 = Environment.GetFolderPath(Environment.SpecialFolder.MyDocuments);
+                string localfileUrl = Path.Combine(documents2, "K53_Images");
+                try
+                {
+                    Directory.CreateDirectory(localfileUrl);
+                }
+                catch { }
+                foreach (Questionnaire question in records)
+                {
+                    WebClient wc = new WebClient();
+                    var stringPath = Path.Combine(localfileUrl, question.QuestionImage);
+                    if (!IsInsideFolder(localfileUrl, stringPath))
+                    {
+                        continue;
+                    }
+                    if (!File.Exists(stringPath))
+                    {
+                        Uri URL = new Uri(string.Format("{0}/uploads/{1}", SiteuRL(), question.QuestionImage));
+                        wc.Encoding = System.Text.Encoding.UTF8;
+                        Java.IO.File file = new Java.IO.File(stringPath);
+                        if (file.Exists()) { file.Delete(); }
+                        wc.DownloadFile(URL, stringPath);
+                    }
+                }
+            }
+            catch { }
+            /* END IMAGE DOWNLOADING */
+            return 1;
+        }
+
+        private static bool IsInsideFolder(string folder, string path)
+        {
+            var root = Path.GetFullPath(folder).TrimEnd(Path.DirectorySeparatorChar) + Path.DirectorySeparatorChar;
+            return Path.GetFullPath(path).StartsWith(root, StringComparison.Ordinal);
+        }
+
+
+    }
+
+
+}
