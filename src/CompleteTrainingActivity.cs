@@ -6,7 +6,6 @@ using System.Threading;
 
 using Android.App;
 using Android.Content;
-using Android.Content.PM;
 using Android.Net;
 using Android.OS;
 using Android.Runtime;

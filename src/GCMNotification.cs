@@ -1,13 +1,10 @@
 using System;
 using Android.App;
-using Android.Media;
 using Android.OS;
 using Android.Content;
 using Android.Gms.Gcm;
 using System.Threading.Tasks;
 using System.Linq;
-using AuditApp.Common.UI;
-using UrlImageViewHelper;
 using Android.Widget;
 
 namespace com.ralrira.calrarex.manager

@@ -11,6 +11,7 @@ namespace com.ralrira.calrarex.manager
     {
         List<T> Get();
         T Get(int id);
+        List<T> Get(Expression<Func<T, bool>> predicate);
         /// <summary>
         /// Both the filter and the ordering are optional and default to null.
         /// </summary>

@@ -11,7 +11,6 @@ using Android.Views;
 using Android.Widget;
 using com.ralrira.calrarex.manager.ListAdapters;
 using AuditApp.Android;
-using AuditApp.Common.UI;
 using Plugin.Share;
 using Environment = System.Environment;
 using Path = System.IO.Path;

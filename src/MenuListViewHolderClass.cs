@@ -5,7 +5,6 @@ using Android.OS;
 using Android.Runtime;
 using Android.Views;
 using Android.Widget;
-using UrlImageViewHelper;
 using Android.Graphics;
 using Java.Lang;
 using Environment = System.Environment;

@@ -7,7 +7,6 @@ namespace com.ralrira.calrarex.manager
 	using Android.Views;
 	using Android.Widget;
 	using Newtonsoft.Json;
-	using Org.Json;
 	using System.Collections.Generic;
 	using System.Linq;
 	using AuditApp.Android;
@@ -16,7 +15,6 @@ namespace com.ralrira.calrarex.manager
 	using Android.Runtime;
 	using Android.Graphics;
 	using Android.Gms.Gcm;
-	using Android.Gms.Gcm.Iid;
     using Android.Gms.Iid;
 	using Android.Net;
 	using SQLite;

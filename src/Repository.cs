@@ -43,6 +43,11 @@ namespace com.ralrira.calrarex.manager
 			return db.Table<T> ().ToList ();
 		}
 
+		public List<T> Get (Expression<Func<T, bool>> predicate)
+		{
+			return Get<object> (predicate);
+		}
+
 		/// <summary>
 		/// Return filtered and ordered list of records
 		/// </summary>

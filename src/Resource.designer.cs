@@ -29,6 +29,12 @@ namespace com.ralrira.calrarex.manager {
 		
 		public partial class Animation {
 			
+			// aapt resource value: 0x7f040002
+			public const int fade_in = 2130968578;
+			
+			// aapt resource value: 0x7f040003
+			public const int fade_out = 2130968579;
+			
 			// aapt resource value: 0x7f040000
 			public const int fadein = 2130968576;
 			
@@ -209,17 +215,32 @@ namespace com.ralrira.calrarex.manager {
 			// aapt resource value: 0x7f020018
 			public const int down_arrow = 2130837528;
 			
+			// aapt resource value: 0x7f020036
+			public const int error_list = 2130837558;
+			
+			// aapt resource value: 0x7f020037
+			public const int ic_expand_less_white_18dp = 2130837559;
+			
+			// aapt resource value: 0x7f020038
+			public const int ic_expand_more_white_18dp = 2130837560;
+			
 			// aapt resource value: 0x7f020019
 			public const int ic_green_button = 2130837529;
 			
 			// aapt resource value: 0x7f02001a
 			public const int ic_green_button_bottom = 2130837530;
 			
+			// aapt resource value: 0x7f020039
+			public const int ic_images = 2130837561;
+			
 			// aapt resource value: 0x7f02001b
 			public const int ic_orange_button = 2130837531;
 			
 			// aapt resource value: 0x7f02001c
 			public const int ic_orange_button_bottom = 2130837532;
+			
+			// aapt resource value: 0x7f02003a
+			public const int ic_stat_name_gray = 2130837562;
 			
 			// aapt resource value: 0x7f02001d
 			public const int Icon = 2130837533;
@@ -284,17 +305,53 @@ namespace com.ralrira.calrarex.manager {
 			// aapt resource value: 0x7f020031
 			public const int icon_user = 2130837553;
 			
+			// aapt resource value: 0x7f02003b
+			public const int iconcrossblack = 2130837563;
+			
+			// aapt resource value: 0x7f02003c
+			public const int icontickblack = 2130837564;
+			
+			// aapt resource value: 0x7f02003d
+			public const int imageplaholder = 2130837565;
+			
+			// aapt resource value: 0x7f02003e
+			public const int info = 2130837566;
+			
 			// aapt resource value: 0x7f020032
 			public const int loading = 2130837554;
+			
+			// aapt resource value: 0x7f02003f
+			public const int logout = 2130837567;
 			
 			// aapt resource value: 0x7f020033
 			public const int menu_icon = 2130837555;
 			
+			// aapt resource value: 0x7f020040
+			public const int menu_tests = 2130837568;
+			
+			// aapt resource value: 0x7f020041
+			public const int messagedetail = 2130837569;
+			
+			// aapt resource value: 0x7f020042
+			public const int nordebex = 2130837570;
+			
+			// aapt resource value: 0x7f020043
+			public const int panel = 2130837571;
+			
 			// aapt resource value: 0x7f020034
 			public const int placeholder_image = 2130837556;
 			
+			// aapt resource value: 0x7f020044
+			public const int share = 2130837572;
+			
+			// aapt resource value: 0x7f020045
+			public const int tree = 2130837573;
+			
 			// aapt resource value: 0x7f020035
 			public const int up_arrow = 2130837557;
+			
+			// aapt resource value: 0x7f020046
+			public const int user_in = 2130837574;
 			
 			static Drawable() {
 				global::Android.Runtime.ResourceIdManager.UpdateIdValues();
@@ -306,14 +363,32 @@ namespace com.ralrira.calrarex.manager {
 		
 		public partial class Id {
 			
+			// aapt resource value: 0x7f090042
+			public const int actionBar_text = 2131296322;
+			
+			// aapt resource value: 0x7f090043
+			public const int ActionbarHolder = 2131296323;
+			
+			// aapt resource value: 0x7f090044
+			public const int actionSheetHolder = 2131296324;
+			
 			// aapt resource value: 0x7f090000
 			public const int adjust_height = 2131296256;
 			
 			// aapt resource value: 0x7f090001
 			public const int adjust_width = 2131296257;
 			
+			// aapt resource value: 0x7f090045
+			public const int AnswerList = 2131296325;
+			
 			// aapt resource value: 0x7f090006
 			public const int auto = 2131296262;
+			
+			// aapt resource value: 0x7f090046
+			public const int btn_descExpander = 2131296326;
+			
+			// aapt resource value: 0x7f090047
+			public const int btn_settings = 2131296327;
 			
 			// aapt resource value: 0x7f090032
 			public const int btnCancel = 2131296306;
@@ -321,11 +396,23 @@ namespace com.ralrira.calrarex.manager {
 			// aapt resource value: 0x7f090027
 			public const int btnClear = 2131296295;
 			
+			// aapt resource value: 0x7f090048
+			public const int btnDescExpander = 2131296328;
+			
+			// aapt resource value: 0x7f090049
+			public const int btnDescriptionExpander = 2131296329;
+			
 			// aapt resource value: 0x7f090028
 			public const int btnHome = 2131296296;
 			
 			// aapt resource value: 0x7f090024
 			public const int btnImgExpander = 2131296292;
+			
+			// aapt resource value: 0x7f09004a
+			public const int btnNext = 2131296330;
+			
+			// aapt resource value: 0x7f09004b
+			public const int btnResult = 2131296331;
 			
 			// aapt resource value: 0x7f090016
 			public const int btnSave = 2131296278;
@@ -333,8 +420,17 @@ namespace com.ralrira.calrarex.manager {
 			// aapt resource value: 0x7f090041
 			public const int btnScan = 2131296321;
 			
+			// aapt resource value: 0x7f09004c
+			public const int ctnSubmit = 2131296332;
+			
 			// aapt resource value: 0x7f090007
 			public const int dark = 2131296263;
+			
+			// aapt resource value: 0x7f09004d
+			public const int description = 2131296333;
+			
+			// aapt resource value: 0x7f09004e
+			public const int description_button_expander = 2131296334;
 			
 			// aapt resource value: 0x7f090014
 			public const int divider3 = 2131296276;
@@ -360,14 +456,23 @@ namespace com.ralrira.calrarex.manager {
 			// aapt resource value: 0x7f090022
 			public const int grdVwDashboard = 2131296290;
 			
+			// aapt resource value: 0x7f09004f
+			public const int GridView = 2131296335;
+			
 			// aapt resource value: 0x7f090003
 			public const int icon_only = 2131296259;
+			
+			// aapt resource value: 0x7f090050
+			public const int image = 2131296336;
 			
 			// aapt resource value: 0x7f090012
 			public const int imgImage = 2131296274;
 			
 			// aapt resource value: 0x7f09000d
 			public const int imgLogo = 2131296269;
+			
+			// aapt resource value: 0x7f090051
+			public const int imgMenuIcon = 2131296337;
 			
 			// aapt resource value: 0x7f09000c
 			public const int imgProfilePic = 2131296268;
@@ -399,6 +504,15 @@ namespace com.ralrira.calrarex.manager {
 			// aapt resource value: 0x7f090025
 			public const int ivMenuImg = 2131296293;
 			
+			// aapt resource value: 0x7f090052
+			public const int lblcorrect = 2131296338;
+			
+			// aapt resource value: 0x7f090053
+			public const int lblpercentage = 2131296339;
+			
+			// aapt resource value: 0x7f090054
+			public const int lbltotalqstn = 2131296340;
+			
 			// aapt resource value: 0x7f090008
 			public const int light = 2131296264;
 			
@@ -411,29 +525,140 @@ namespace com.ralrira.calrarex.manager {
 			// aapt resource value: 0x7f090018
 			public const int linearLayoutHorizontal = 2131296280;
 			
+			// aapt resource value: 0x7f090055
+			public const int listNotifications = 2131296341;
+			
 			// aapt resource value: 0x7f090015
 			public const int listRecords = 2131296277;
+			
+			// aapt resource value: 0x7f090056
+			public const int listViewMenu = 2131296342;
 			
 			// aapt resource value: 0x7f090033
 			public const int lstAudits = 2131296307;
 			
+			// aapt resource value: 0x7f090057
+			public const int main_menu = 2131296343;
+			
+			// aapt resource value: 0x7f090058
+			public const int menu = 2131296344;
+			
+			// aapt resource value: 0x7f090059
+			public const int menu_icon = 2131296345;
+			
+			// aapt resource value: 0x7f09005a
+			public const int menu_iconImageView = 2131296346;
+			
+			// aapt resource value: 0x7f09005b
+			public const int menuIconImageView = 2131296347;
+			
 			// aapt resource value: 0x7f09000a
 			public const int menuIconImgView = 2131296266;
+			
+			// aapt resource value: 0x7f09005c
+			public const int menuList = 2131296348;
 			
 			// aapt resource value: 0x7f090017
 			public const int menuListView = 2131296279;
 			
+			// aapt resource value: 0x7f09005d
+			public const int message_item_date = 2131296349;
+			
+			// aapt resource value: 0x7f09005e
+			public const int message_item_image = 2131296350;
+			
+			// aapt resource value: 0x7f09005f
+			public const int message_item_message = 2131296351;
+			
 			// aapt resource value: 0x7f090002
 			public const int none = 2131296258;
 			
+			// aapt resource value: 0x7f090060
+			public const int notificationBtnBack = 2131296352;
+			
+			// aapt resource value: 0x7f090061
+			public const int notificationBtnHome = 2131296353;
+			
+			// aapt resource value: 0x7f090062
+			public const int page_title = 2131296354;
+			
+			// aapt resource value: 0x7f090063
+			public const int PageNumber = 2131296355;
+			
+			// aapt resource value: 0x7f090064
+			public const int Question = 2131296356;
+			
+			// aapt resource value: 0x7f090065
+			public const int QuestionImage = 2131296357;
+			
 			// aapt resource value: 0x7f090004
 			public const int standard = 2131296260;
+			
+			// aapt resource value: 0x7f090066
+			public const int tainingattempt_CorrectnAnswer = 2131296358;
+			
+			// aapt resource value: 0x7f090067
+			public const int tainingattempt_NOQuestions = 2131296359;
+			
+			// aapt resource value: 0x7f090068
+			public const int tainingattempt_Score = 2131296360;
+			
+			// aapt resource value: 0x7f090069
+			public const int text = 2131296361;
+			
+			// aapt resource value: 0x7f09006a
+			public const int text2 = 2131296362;
+			
+			// aapt resource value: 0x7f09006b
+			public const int textHeader = 2131296363;
 			
 			// aapt resource value: 0x7f090021
 			public const int textViewDashboard1 = 2131296289;
 			
 			// aapt resource value: 0x7f090009
 			public const int titleBarLinearLayout = 2131296265;
+			
+			// aapt resource value: 0x7f09006c
+			public const int TrainingAttempt_Answers_List = 2131296364;
+			
+			// aapt resource value: 0x7f09006d
+			public const int trainingattempt_createdate = 2131296365;
+			
+			// aapt resource value: 0x7f09006e
+			public const int trainingattemptanswer_CorrectnAnswer = 2131296366;
+			
+			// aapt resource value: 0x7f09006f
+			public const int trainingattemptanswer_image = 2131296367;
+			
+			// aapt resource value: 0x7f090070
+			public const int trainingattemptanswer_MyAnswer = 2131296368;
+			
+			// aapt resource value: 0x7f090071
+			public const int trainingattemptanswer_questionnumber = 2131296369;
+			
+			// aapt resource value: 0x7f090072
+			public const int trainingattemptanswer_Status = 2131296370;
+			
+			// aapt resource value: 0x7f090073
+			public const int TrainingAttempts_Date = 2131296371;
+			
+			// aapt resource value: 0x7f090074
+			public const int TrainingAttempts_List = 2131296372;
+			
+			// aapt resource value: 0x7f090075
+			public const int TrainingAttempts_Score = 2131296373;
+			
+			// aapt resource value: 0x7f090076
+			public const int TrainingAttempts_Title = 2131296374;
+			
+			// aapt resource value: 0x7f090077
+			public const int trainingquestion_AttemptCount = 2131296375;
+			
+			// aapt resource value: 0x7f090078
+			public const int trainingquestion_question = 2131296376;
+			
+			// aapt resource value: 0x7f090079
+			public const int trainingquestion_title = 2131296377;
 			
 			// aapt resource value: 0x7f09002d
 			public const int tvBarCode = 2131296301;
@@ -453,8 +678,17 @@ namespace com.ralrira.calrarex.manager {
 			// aapt resource value: 0x7f09001b
 			public const int tvTitle = 2131296283;
 			
+			// aapt resource value: 0x7f09007a
+			public const int txt_actionbarName = 2131296378;
+			
+			// aapt resource value: 0x7f09007b
+			public const int txt_description = 2131296379;
+			
 			// aapt resource value: 0x7f09000b
 			public const int txtActionBarText = 2131296267;
+			
+			// aapt resource value: 0x7f09007c
+			public const int txtActionBarTitle = 2131296380;
 			
 			// aapt resource value: 0x7f09003f
 			public const int txtAttempt = 2131296319;
@@ -501,6 +735,9 @@ namespace com.ralrira.calrarex.manager {
 			// aapt resource value: 0x7f090039
 			public const int txtUserAnswer = 2131296313;
 			
+			// aapt resource value: 0x7f09007d
+			public const int viewSwitcher2 = 2131296381;
+			
 			// aapt resource value: 0x7f090005
 			public const int wide = 2131296261;
 			
@@ -527,8 +764,17 @@ namespace com.ralrira.calrarex.manager {
 		
 		public partial class Layout {
 			
+			// aapt resource value: 0x7f03000f
+			public const int activity_notification = 2130903055;
+			
+			// aapt resource value: 0x7f030010
+			public const int activity_profile = 2130903056;
+			
 			// aapt resource value: 0x7f030000
 			public const int CompleteTraining = 2130903040;
+			
+			// aapt resource value: 0x7f030011
+			public const int dashboard_grid_single = 2130903057;
 			
 			// aapt resource value: 0x7f030001
 			public const int DashItem = 2130903041;
@@ -541,6 +787,9 @@ namespace com.ralrira.calrarex.manager {
 			
 			// aapt resource value: 0x7f030004
 			public const int MenuCustomLayout = 2130903044;
+			
+			// aapt resource value: 0x7f030012
+			public const int message_item = 2130903058;
 			
 			// aapt resource value: 0x7f030005
 			public const int NotificationHandler = 2130903045;
@@ -560,17 +809,38 @@ namespace com.ralrira.calrarex.manager {
 			// aapt resource value: 0x7f03000a
 			public const int TrainingAttempt = 2130903050;
 			
+			// aapt resource value: 0x7f030013
+			public const int trainingattempt_item = 2130903059;
+			
 			// aapt resource value: 0x7f03000b
 			public const int TrainingAttemptAnswer = 2130903051;
+			
+			// aapt resource value: 0x7f030014
+			public const int trainingattemptanswer_item = 2130903060;
 			
 			// aapt resource value: 0x7f03000c
 			public const int TrainingAttemptItem = 2130903052;
 			
+			// aapt resource value: 0x7f030015
+			public const int TrainingAttemptResult = 2130903061;
+			
 			// aapt resource value: 0x7f03000d
 			public const int TrainingItem = 2130903053;
 			
+			// aapt resource value: 0x7f030016
+			public const int TrainingQuestion = 2130903062;
+			
+			// aapt resource value: 0x7f030017
+			public const int TrainingResultLayout = 2130903063;
+			
 			// aapt resource value: 0x7f03000e
 			public const int TrainingScore = 2130903054;
+			
+			// aapt resource value: 0x7f030018
+			public const int trainingscore_item = 2130903064;
+			
+			// aapt resource value: 0x7f030019
+			public const int trainingview = 2130903065;
 			
 			static Layout() {
 				global::Android.Runtime.ResourceIdManager.UpdateIdValues();

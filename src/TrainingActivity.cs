@@ -2,11 +2,8 @@ using Android.App;
 using Android.OS;
 using Android.Views;
 using Android.Runtime;
-using Android.Text.Method;
 using Android.Content;
 using Android.Net;
-using Android.Preferences;
-using Android.Text;
 using Android.Widget;
 using System;
 using System.Linq;
@@ -17,10 +14,7 @@ using Newtonsoft.Json;
 using SQLite;
 using System.IO;
 using com.ralrira.calrarex.manager.ListAdapters;
-using Android.Gestures;
 using Android.Util;
-using UrlImageViewHelper;
-using Android.Media;
 using AuditApp.Android;
 
 namespace com.ralrira.calrarex.manager

@@ -9,12 +9,9 @@ using Android.Util;
 using Android.Runtime;
 using Android.Views;
 using Android.Widget;
-using com.ralrira.calrarex.manager.Globals;
 using com.ralrira.calrarex.manager.ListAdapters;
-using com.ralrira.calrarex.manager.Utility;
 
 using Android.Graphics;
-using Java.Text;
 
 namespace com.ralrira.calrarex.manager
 {

@@ -6,7 +6,6 @@ using Android.Content;
 using Android.OS;
 using Android.Runtime;
 using Android.Views;
-using Android.Webkit;
 using Android.Widget;
 
 using Android.Net;

@@ -7,7 +7,6 @@ using System.Net.NetworkInformation;
 using System.Net.Http;
 using Newtonsoft.Json;
 using Android.Content;
-using Android.Views.InputMethods;
 using SQLite;
 using System.IO;
 using System.Threading.Tasks;

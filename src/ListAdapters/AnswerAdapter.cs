@@ -2,11 +2,8 @@ using System.Collections.Generic;
 using Android.App;
 using Android.Views;
 using Android.Widget;
-using Android.Text;
-using Android.Text.Style;
 using Android.Util;
 using Android.Graphics;
-using UrlImageViewHelper;
 
 
 namespace com.ralrira.calrarex.manager.ListAdapters

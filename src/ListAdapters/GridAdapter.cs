@@ -3,7 +3,6 @@ using Android.Views;
 using Android.Widget;
 using Android.Content;
 using System.Collections.Generic;
-using Android.Media;
 using Android.Graphics;
 
 namespace com.ralrira.calrarex.manager.ListAdapters

@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using Android.App;
-using Android.Content.Res;
 using Android.Graphics;
 using Android.Views;
 using Android.Widget;
