@@ -17,12 +17,12 @@ namespace com.ralrira.calrarex.manager
     {
         public static string BaseURL()
         {
-            return "http://api.provisional.example";
+            return Environment.GetEnvironmentVariable("LEARNERS_API_URL") ?? "http://api.provisional.example";
         }
 
         public static string SiteuRL()
         {
-            return "http://www.provisional.example";
+            return Environment.GetEnvironmentVariable("LEARNERS_SITE_URL") ?? "http://www.provisional.example";
         }
 
         public static string DBName()
@@ -40,7 +40,7 @@ namespace com.ralrira.calrarex.manager
             try
             {
                 Ping myPing = new Ping();
-                String host = "www.google.com";
+                String host = Environment.GetEnvironmentVariable("LEARNERS_PING_HOST") ?? "www.google.com";
                 PingReply reply = myPing.Send(host);
                 if (reply.Status == IPStatus.Success)
                 {

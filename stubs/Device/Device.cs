@@ -34,6 +34,8 @@ namespace Device
             lock (Platform.Stack) Platform.Stack.Clear();
             lock (Platform.Dialogs) Platform.Dialogs.Clear();
             lock (Platform.StatusBar) Platform.StatusBar.Clear();
+            lock (Platform.Toasts) Platform.Toasts.Clear();
+            lock (Platform.Events) Platform.Events.Clear();
             Platform.StartMainThread();
             var appType = app.GetTypes().First(t => t.GetCustomAttribute<ApplicationAttribute>() != null);
             var launcher = app.GetTypes().First(t => t.GetCustomAttribute<ActivityAttribute>()?.MainLauncher == true);

@@ -1,0 +1,49 @@
+using System;
+using System.IO;
+using System.Net;
+using System.Net.Sockets;
+using ApiServer;
+using Device;
+using StandIn;
+using Xunit;
+
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+namespace Tests
+{
+    /// <summary>Each test: the server replacement on a free loopback port, and the app booted on a fresh data folder.</summary>
+    public abstract class DeviceTest : IDisposable
+    {
+        protected readonly Server Server;
+        protected readonly string Folder = Path.Combine(Path.GetTempPath(), "learners-test-" + Guid.NewGuid().ToString("N"));
+        protected string Screen;
+
+        protected DeviceTest(bool boot = true)
+        {
+            var listener = new TcpListener(IPAddress.Loopback, 0);
+            listener.Start();
+            var port = ((IPEndPoint)listener.LocalEndpoint).Port;
+            listener.Stop();
+            Server = Server.Start(port, Path.Combine(Folder, "server"));
+            Environment.SetEnvironmentVariable("LEARNERS_API_URL", "http://127.0.0.1:" + port);
+            Environment.SetEnvironmentVariable("LEARNERS_SITE_URL", "http://127.0.0.1:" + port);
+            Environment.SetEnvironmentVariable("LEARNERS_PING_HOST", "127.0.0.1");
+            if (boot) Boot();
+        }
+
+        protected string DataFolder => Path.Combine(Folder, "device");
+        protected string Documents => Path.Combine(DataFolder, "Documents");
+
+        protected void Boot() { Screen = Phone.Boot(typeof(com.ralrira.calrarex.manager.MainActivity).Assembly, DataFolder); }
+
+        protected string Run(string command) { return Screen = Phone.Run(command); }
+
+        protected string Activity => Platform.Top?.GetType().Name;
+
+        public void Dispose()
+        {
+            Phone.Shutdown();
+            Server.Stop();
+        }
+    }
+}
