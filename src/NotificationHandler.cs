@@ -75,7 +75,7 @@ namespace com.ralrira.calrarex.manager
 			{
 				// Deletes every stored notification directly through SQLite, then re-reads through
 				// the repository so the list shows what is actually left.
-				var externalStorage = System.Environment.GetFolderPath(System.Environment.SpecialFolder.ApplicationData);
+				var externalStorage = System.Environment.GetFolderPath(System.Environment.SpecialFolder.MyDocuments);
 				string dbPath = System.IO.Path.Combine(externalStorage, UILogic.DBName());
 				var db = new SQLiteConnection(dbPath);
 				// Removes all rows with no confirmation; the "back" button acts as a clear-all.
@@ -291,8 +291,8 @@ namespace com.ralrira.calrarex.manager
 		/// </summary>
 		public static void SetNotification(string titel, string text, string action, int id = 0)
 		{
-					var externalStorage = System.Environment.GetFolderPath(System.Environment.SpecialFolder.ApplicationData);
-					string dbPath = System.IO.Path.Combine(externalStorage, "db_iclean.db");
+					var externalStorage = System.Environment.GetFolderPath(System.Environment.SpecialFolder.MyDocuments);
+					string dbPath = System.IO.Path.Combine(externalStorage, UILogic.DBName());
 					// Makes sure the NotificationMessage table exists before the repository
 					// inserts into it; a creation failure is returned as text and not checked.
 					createDatabase(dbPath);

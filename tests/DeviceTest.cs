@@ -34,9 +34,26 @@ namespace Tests
         protected string DataFolder => Path.Combine(Folder, "device");
         protected string Documents => Path.Combine(DataFolder, "Documents");
 
-        protected void Boot() { Screen = Phone.Boot(typeof(com.ralrira.calrarex.manager.MainActivity).Assembly, DataFolder); }
+        protected void Boot(bool launch = true) { Screen = Phone.Boot(typeof(com.ralrira.calrarex.manager.MainActivity).Assembly, DataFolder, launch); }
 
         protected string Run(string command) { return Screen = Phone.Run(command); }
+
+        protected void Fill(string name, string last, string email, string mobile)
+        {
+            Run("type editName " + name);
+            Run("type editLastName " + last);
+            Run("type editEmail " + email);
+            Run("type editMobile " + mobile);
+        }
+
+        /// <summary>Registers Ann from the dashboard's Register item, as a person does.</summary>
+        protected void Register()
+        {
+            Run("wait");
+            Run("item GridView 0");
+            Fill("Ann", "Moyo", "ann@mail.example", "263771234567");
+            Run("tap ctnSubmit");
+        }
 
         protected string Activity => Platform.Top?.GetType().Name;
 

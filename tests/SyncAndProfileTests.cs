@@ -48,21 +48,10 @@ namespace Tests
             Assert.Equal(1, Requests("/api/training"));
         }
 
-        void Fill(string name, string last, string email, string mobile)
-        {
-            Run("type editName " + name);
-            Run("type editLastName " + last);
-            Run("type editEmail " + email);
-            Run("type editMobile " + mobile);
-        }
-
         [Fact]
         public void RegisterCreatesThePersonAndUpdatingKeepsOneProfile()
         {
-            Run("wait");
-            Run("item GridView 0");
-            Fill("Ann", "Moyo", "ann@mail.example", "263771234567");
-            Run("tap ctnSubmit");
+            Register();
             Assert.Contains("toast: Registration process completed!", Screen);
             Assert.Equal("MainActivity", Activity);
             Assert.Contains("0. [ic_images] | My Profile", Screen);

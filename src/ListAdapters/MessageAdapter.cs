@@ -40,10 +40,9 @@ namespace com.ralrira.calrarex.manager.ListAdapters
             var lblMessage = convertView.FindViewById<TextView>(Resource.Id.message_item_message);
             lblMessage.Text = item.Message;
 
-            // The date shown is the moment the row is drawn, not a time from the message, so it
-            // changes whenever the row is rebound.
+            // The date shown is the one stored with the message.
             var lblDate = convertView.FindViewById<TextView>(Resource.Id.message_item_date);
-            lblDate.Text = DateTime.Now.ToString("dd MMM yyyy HH:mm:ss");
+            lblDate.Text = item.Date.ToString("dd MMM yyyy HH:mm:ss");
 
             var lblImage = convertView.FindViewById<ImageView>(Resource.Id.message_item_image);
             lblImage.SetImageResource(Resource.Drawable.messagedetail);

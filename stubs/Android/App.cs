@@ -118,6 +118,8 @@ namespace Android.App
 
     public class Dialog : Java.Lang.Object
     {
+        /// <summary>The activity whose window shows the dialog; it closes with it.</summary>
+        internal Activity Owner;
         internal string Title, Message;
         internal readonly List<KeyValuePair<string, EventHandler<DialogClickEventArgs>>> Buttons = new List<KeyValuePair<string, EventHandler<DialogClickEventArgs>>>();
         public void Show() { lock (Platform.Dialogs) if (!Platform.Dialogs.Contains(this)) Platform.Dialogs.Add(this); }
@@ -146,7 +148,7 @@ namespace Android.App
         public class Builder
         {
             readonly AlertDialog dialog = new AlertDialog();
-            public Builder(Context context) { }
+            public Builder(Context context) { dialog.Owner = context as Activity; }
             public Builder SetTitle(string title) { dialog.Title = title; return this; }
             public Builder SetMessage(string message) { dialog.Message = message; return this; }
             Builder Add(string text, EventHandler<DialogClickEventArgs> handler) { dialog.Buttons.Add(new KeyValuePair<string, EventHandler<DialogClickEventArgs>>(text, handler)); return this; }
@@ -161,7 +163,7 @@ namespace Android.App
 
     public class ProgressDialog : AlertDialog
     {
-        public ProgressDialog(Context context) { }
+        public ProgressDialog(Context context) { Owner = context as Activity; }
         public bool Indeterminate { get; set; }
         public bool Cancelable { get; private set; } = true;
         public void SetProgressStyle(ProgressDialogStyle style) { }

@@ -139,6 +139,7 @@ namespace StandIn
         public static void Finish(Activity activity)
         {
             lock (Stack) Stack.Remove(activity);
+            lock (Dialogs) Dialogs.RemoveAll(d => d.Owner == activity);
         }
 
         public static void StartService(Intent intent)

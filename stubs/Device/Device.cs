@@ -21,8 +21,9 @@ namespace Device
     {
         public const string Help = "commands: tap ID | type ID TEXT | item ID N | swipe left|right | touch | back | press BUTTON | notifications | open N | push TITLE|TEXT | token-refresh | network on|off | wait | quit";
 
-        /// <summary>Gives the app its data folder (HOME), creates the application and starts the launcher activity.</summary>
-        public static string Boot(Assembly app, string dataDir)
+        /// <summary>Gives the app its data folder (HOME), creates the application and (unless launch is false, as
+        /// when a push starts the process) the launcher activity.</summary>
+        public static string Boot(Assembly app, string dataDir, bool launch = true)
         {
             Directory.CreateDirectory(Path.Combine(dataDir, "Documents"));
             Directory.CreateDirectory(Path.Combine(dataDir, ".config"));
@@ -43,7 +44,7 @@ namespace Device
             {
                 Platform.AppContext = (Application)Activator.CreateInstance(appType, IntPtr.Zero, Android.Runtime.JniHandleOwnership.DoNotTransfer);
                 Platform.AppContext.OnCreate();
-                Platform.AppContext.StartActivity(launcher);
+                if (launch) Platform.AppContext.StartActivity(launcher);
             });
             Platform.WaitIdle(150, 5000);
             return Screen();
@@ -74,6 +75,8 @@ namespace Device
         static string Do(string verb, string arg)
         {
             var top = Platform.Top;
+            if (OpenDialog() != null && (verb == "tap" || verb == "type" || verb == "item" || verb == "swipe" || verb == "touch"))
+                return "a dialog is open: press one of its buttons, or back";
             switch (verb)
             {
                 case "tap":
