@@ -159,7 +159,7 @@ namespace com.ralrira.calrarex.manager
             if (!audit.Free)
             {
                 var person = UILogic.GetLoggedUser();
-                if (person.Activated.Equals(false))
+                if (person == null || person.Activated.Equals(false))
                 {
                     var cm = (ConnectivityManager)GetSystemService(Context.ConnectivityService);
                     NetworkInfo ai = cm.ActiveNetworkInfo;

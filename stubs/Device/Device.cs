@@ -211,7 +211,7 @@ namespace Device
             {
                 sb.AppendLine(name + ":");
                 for (int i = 0; list.Adapter != null && i < list.Adapter.Count; i++)
-                    sb.AppendFormat("  {0}{1}. {2}\n", list.CheckedItemPosition == i ? "*" : " ", i, string.Join(" | ", Texts(list.GetRow(i))));
+                    sb.AppendFormat("  {0}{1}. {2}\n", list.CheckedItemPosition == i ? "*" : " ", i, string.Join(" | ", Texts(list.GetRow(i))).Replace("\n", " "));
                 return;
             }
             if (view is ViewGroup group)
