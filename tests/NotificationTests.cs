@@ -21,7 +21,7 @@ namespace Tests
             Register();
             var person = UILogic.GetLoggedUser();
             var onServer = Server.People.Single();
-            Assert.Equal((Build.Serial, person.Token), (onServer.DeviceId, onServer.TokenId));
+            Assert.Equal((Build.Serial, person.Token), ((string)onServer["DeviceId"], (string)onServer["TokenId"]));
             Assert.Equal(Build.Serial, person.DeviceId);
             Assert.Contains("This device have been registered", StatusBar());
             Assert.Contains("/topics/learners " + person.Token, GcmPubSub.Subscriptions);

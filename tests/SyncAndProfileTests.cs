@@ -57,7 +57,7 @@ namespace Tests
             Assert.Contains("0. [ic_images] | My Profile", Screen);
             Assert.Contains("0. [user_in] | Ann", Run("tap menu_icon"));
             var person = UILogic.GetLoggedUser();
-            Assert.Equal(("Ann", "Moyo", Server.People.Single().Id), (person.FirstName, person.LastName, person.PersonId));
+            Assert.Equal(("Ann", "Moyo", (int)Server.People.Single()["Id"]), (person.FirstName, person.LastName, person.PersonId));
             Assert.False(person.Activated);
 
             Run("touch");

@@ -91,6 +91,8 @@ namespace Tests
             Take(0, true, false, true);
             var attempt = new Repository<PersonTraining>().Get().Single();
             Assert.Equal((true, 2, 3, 66.67m), (attempt.Completed, attempt.Correct, attempt.TotalQuestion, attempt.Score));
+            Run("wait");
+            Assert.Equal(0, (int)Server.TrainingResults.Single()["PersonId"]);
             Assert.Equal(new[] { "TrainingActivity", "TrainingResultActivity", "TrainingAttemptResultActivity" }, Platform.Stack.Select(a => a.GetType().Name));
         }
 
@@ -116,7 +118,7 @@ namespace Tests
             Take(0, true, false, false);
             Run("wait");
             var result = Server.TrainingResults.Single();
-            Assert.Equal((Server.People.Single().Id, 1, 1, 33.33m, 1, 3), (result.PersonId, result.TrainingId, result.AttemptNumber, result.Score, result.Correct, result.TotalQuestion));
+            Assert.Equal(((int)Server.People.Single()["Id"], 1, 1, 33.33m, 1, 3), ((int)result["PersonId"], (int)result["TrainingId"], (int)result["AttemptNumber"], (decimal)result["Score"], (int)result["Correct"], (int)result["TotalQuestion"]));
             var screen = Platform.Stack.Single(a => a is TrainingResultActivity).ContentView;
             string Text(string id) => screen.FindViewById<TextView>(Platform.ResourceValue("Id", id)).Text;
             Assert.Equal((": 3", ": 33.33 %", ": 1", "Road Signs"), (Text("lbltotalqstn"), Text("lblpercentage"), Text("lblcorrect"), Text("page_title")));

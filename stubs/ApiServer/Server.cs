@@ -5,7 +5,6 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
-using System.Text.Json;
 using System.Text.Json.Nodes;
 using System.Threading.Tasks;
 using Microsoft.AspNetCore.Builder;
@@ -15,38 +14,11 @@ using Microsoft.Extensions.Logging;
 
 namespace ApiServer
 {
-    public class Person
-    {
-        public int Id { get; set; }
-        public string FirstName { get; set; }
-        public string LastName { get; set; }
-        public string Email { get; set; }
-        public string Mobile { get; set; }
-        public string DeviceId { get; set; }
-        public string TokenId { get; set; }
-        public string ActivationCode { get; set; }
-        public DateTime DateCreated { get; set; }
-        public bool Welcome { get; set; }
-        public int NotificationStage { get; set; }
-        public int Source { get; set; }
-        public int PaidVersion { get; set; }
-    }
-
-    public class Result
-    {
-        public int TrainingId { get; set; }
-        public int PersonId { get; set; }
-        public int AttemptNumber { get; set; }
-        public decimal Score { get; set; }
-        public int TotalQuestion { get; set; }
-        public int Correct { get; set; }
-        public DateTime DateCreated { get; set; }
-    }
-
     public class Server
     {
-        public readonly List<Person> People = new List<Person>();
-        public readonly List<Result> TrainingResults = new List<Result>();
+        /// <summary>What the app sent, as it sent it (PersonModel and PersonTrainingDTO fields).</summary>
+        public readonly List<JsonObject> People = new List<JsonObject>();
+        public readonly List<JsonObject> TrainingResults = new List<JsonObject>();
         public readonly List<string> Log = new List<string>();
         public string ReceivedFolder { get; private set; }
         WebApplication app;
@@ -80,39 +52,39 @@ namespace ApiServer
                 return File.Exists(path) ? Results.File(File.ReadAllBytes(path), "image/png") : Results.NotFound();
             });
 
-            app.MapPost("/api/Person/CreatePerson", (Person person) =>
+            app.MapPost("/api/Person/CreatePerson", (JsonObject person) =>
             {
                 lock (server.People)
                 {
-                    var known = server.People.FirstOrDefault(p => string.Equals(p.Email, person.Email, StringComparison.OrdinalIgnoreCase));
-                    person.Id = known?.Id ?? server.People.Count + 1;
-                    person.ActivationCode = "";
-                    person.DeviceId = known?.DeviceId ?? "";
-                    person.TokenId = known?.TokenId ?? "";
+                    var known = server.People.FirstOrDefault(p => string.Equals((string)p["Email"], (string)person["Email"], StringComparison.OrdinalIgnoreCase));
+                    person["Id"] = known == null ? server.People.Count + 1 : (int)known["Id"];
+                    person["ActivationCode"] = "";
+                    person["DeviceId"] = (string)known?["DeviceId"] ?? "";
+                    person["TokenId"] = (string)known?["TokenId"] ?? "";
                     if (known != null) server.People.Remove(known);
                     server.People.Add(person);
                 }
-                server.Write(string.Format("  person {0}: {1} {2} {3} {4}", person.Id, person.FirstName, person.LastName, person.Email, person.Mobile));
-                return Results.Json(person);
+                server.Write(string.Format("  person {0}: {1} {2} {3} {4}", person["Id"], person["FirstName"], person["LastName"], person["Email"], person["Mobile"]));
+                return Results.Content(person.ToJsonString(), "application/json");
             });
 
             app.MapGet("/api/person/RegisterDevice", (int personId, string code, string deviceId) =>
             {
-                Person person;
-                lock (server.People) person = server.People.FirstOrDefault(p => p.Id == personId);
+                JsonObject person;
+                lock (server.People) person = server.People.FirstOrDefault(p => (int)p["Id"] == personId);
                 if (person == null || string.IsNullOrEmpty(code)) return Results.NotFound(new { Message = "Unknown person", Success = false });
-                person.TokenId = code;
-                person.DeviceId = deviceId;
+                person["TokenId"] = code;
+                person["DeviceId"] = deviceId;
                 server.Write(string.Format("  device {0} registered for person {1}", deviceId, personId));
                 return Results.Json(new { Message = "Device registered", Success = true });
             });
 
             app.MapGet("/api/person/ActivationProcess", () => Results.Json(new { Message = (string)data["activationMessage"], Success = false }));
 
-            app.MapPost("/api/Person/CreatePersonPersonTraining", (Result result) =>
+            app.MapPost("/api/Person/CreatePersonPersonTraining", (JsonObject result) =>
             {
                 lock (server.TrainingResults) server.TrainingResults.Add(result);
-                server.Write(string.Format("  result: person {0} test {1} attempt {2}: {3} % ({4}/{5})", result.PersonId, result.TrainingId, result.AttemptNumber, result.Score, result.Correct, result.TotalQuestion));
+                server.Write(string.Format("  result: person {0} test {1} attempt {2}: {3} % ({4}/{5})", result["PersonId"], result["TrainingId"], result["AttemptNumber"], result["Score"], result["Correct"], result["TotalQuestion"]));
                 return Results.Json(new { Message = "Saved", Success = true });
             });
 
