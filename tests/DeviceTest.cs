@@ -34,7 +34,10 @@ namespace Tests
         protected string DataFolder => Path.Combine(Folder, "device");
         protected string Documents => Path.Combine(DataFolder, "Documents");
 
-        protected void Boot(bool launch = true) { Screen = Phone.Boot(typeof(com.ralrira.calrarex.manager.MainActivity).Assembly, DataFolder, launch); }
+        protected void Boot(bool launch = true, string folder = "device")
+        {
+            Screen = Phone.Boot(typeof(com.ralrira.calrarex.manager.MainActivity).Assembly, Path.Combine(Folder, folder), launch);
+        }
 
         protected string Run(string command) { return Screen = Phone.Run(command); }
 

@@ -78,7 +78,8 @@ namespace Tests
         [Fact]
         public void PushBeforeTheFirstStartIsStored()
         {
-            Boot(launch: false);
+            Device.Phone.Shutdown();
+            Boot(launch: false, folder: "fresh");
             Run("push notify|Welcome");
             Run("wait");
             Assert.Contains("Welcome", StatusBar());
