@@ -52,7 +52,6 @@ namespace Android.App
         public IWindowManager WindowManager { get; } = new WindowManagerImpl();
         public LayoutInflater LayoutInflater => new LayoutInflater(this);
         public Application Application => Platform.AppContext;
-        public bool IsFinishing { get; private set; }
         public View ContentView => content;
 
         internal void CallOnCreate() { OnCreate(null); }
@@ -74,7 +73,6 @@ namespace Android.App
 
         public virtual void Finish()
         {
-            IsFinishing = true;
             Platform.Finish(this);
         }
 
@@ -125,7 +123,6 @@ namespace Android.App
         public void Show() { lock (Platform.Dialogs) if (!Platform.Dialogs.Contains(this)) Platform.Dialogs.Add(this); }
         public void Hide() { lock (Platform.Dialogs) Platform.Dialogs.Remove(this); }
         public void Dismiss() { Hide(); }
-        public bool IsShowing { get { lock (Platform.Dialogs) return Platform.Dialogs.Contains(this); } }
         public string Text => Message;
         public string Heading => Title;
         public IEnumerable<string> ButtonTexts => Buttons.Select(b => b.Key);
@@ -177,10 +174,10 @@ namespace Android.App
     }
 
     [Flags]
-    public enum NotificationDefaults { Sound = 1, Vibrate = 2, Lights = 4, All = -1 }
+    public enum NotificationDefaults { Sound = 1 }
 
     [Flags]
-    public enum PendingIntentFlags { OneShot = 1073741824, UpdateCurrent = 134217728 }
+    public enum PendingIntentFlags { OneShot = 1073741824 }
 
     public class PendingIntent : Java.Lang.Object
     {
@@ -264,7 +261,7 @@ namespace Android.Content
     }
 
     [Flags]
-    public enum ActivityFlags { NewTask = 268435456, ClearTop = 67108864 }
+    public enum ActivityFlags { NewTask = 268435456 }
 
     public class Intent : Java.Lang.Object
     {
@@ -346,7 +343,7 @@ namespace Android.OS
 
 namespace Android.Runtime
 {
-    public enum JniHandleOwnership { DoNotTransfer = 0, TransferLocalRef = 1, TransferGlobalRef = 2 }
+    public enum JniHandleOwnership { DoNotTransfer = 0 }
 
     public static class ResourceIdManager
     {

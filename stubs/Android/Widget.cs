@@ -12,7 +12,7 @@ namespace Android.Widget
 {
     public enum ToastLength { Short = 0, Long = 1 }
 
-    public enum ChoiceMode { None = 0, Single = 1, Multiple = 2 }
+    public enum ChoiceMode { None = 0, Single = 1 }
 
     public class Toast : Java.Lang.Object
     {
@@ -62,7 +62,6 @@ namespace Android.Widget
         {
             ScaleType() { }
             public static readonly ScaleType CenterCrop = new ScaleType();
-            public static readonly ScaleType FitCenter = new ScaleType();
         }
     }
 
@@ -165,7 +164,7 @@ namespace Android.Widget
 
 namespace Android.Util
 {
-    public enum ComplexUnitType { Px = 0, Dip = 1, Sp = 2 }
+    public enum ComplexUnitType { Dip = 1 }
 }
 
 namespace Android
