@@ -22,6 +22,8 @@ namespace StandIn
         static BlockingCollection<Action> queue = new BlockingCollection<Action>();
         static Thread mainThread;
         static int executing, httpInFlight;
+        static readonly IDisposable httpWatch = DiagnosticListener.AllListeners.Subscribe(new HttpWatch());
+        static Type resource;
         public static int Busy;
         public static Assembly App;
         public static Application AppContext;
@@ -52,7 +54,6 @@ namespace StandIn
                 }
             }) { IsBackground = true, Name = "main" };
             mainThread.Start();
-            DiagnosticListener.AllListeners.Subscribe(new HttpWatch());
         }
 
         public static void StopMainThread() { queue.CompleteAdding(); }
@@ -151,8 +152,9 @@ namespace StandIn
         // Resources: the app's generated Resource class and its Resources/ files embedded in the app assembly.
         static Type ResourceType(string nested)
         {
-            var type = App.GetTypes().First(t => t.Name == "Resource" && t.DeclaringType == null && t.GetNestedType("Layout") != null);
-            return type.GetNestedType(nested);
+            if (resource?.Assembly != App)
+                resource = App.GetTypes().First(t => t.Name == "Resource" && t.DeclaringType == null && t.GetNestedType("Layout") != null);
+            return resource.GetNestedType(nested);
         }
 
         public static string ResourceName(string nested, int value)

@@ -85,9 +85,10 @@ namespace Device
                     Touch(top, 540, 900, view);
                     return null;
                 case "type":
-                    var field = Find(top, arg.Split(' ')[0]) as TextView;
+                    var fieldId = arg.Split(' ')[0];
+                    var field = Find(top, fieldId) as TextView;
                     if (field == null) return "no such field on screen: " + arg;
-                    field.Text = arg.Length > arg.Split(' ')[0].Length ? arg.Substring(arg.Split(' ')[0].Length + 1) : "";
+                    field.Text = arg.Length > fieldId.Length ? arg.Substring(fieldId.Length + 1) : "";
                     return null;
                 case "item":
                     var parts = arg.Split(' ');
