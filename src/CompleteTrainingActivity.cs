@@ -144,8 +144,9 @@ namespace com.ralrira.calrarex.manager
                     int _correct = _ans.Count(x => x.Correct.Equals(true));
                     // The score is the percentage of correct rows among the saved attempts,
                     // rounded to two places. For example, 7 correct of 9 gives 77.777… and then
-                    // 77.78. The divisor is the attempt count, not the question count.
-                    decimal _score = Convert.ToDecimal(_correct) / Convert.ToDecimal(_ans.Count());
+                    // 77.78. The divisor is the attempt count, not the question count; with no
+                    // attempts (a test without questions) the score is 0.
+                    decimal _score = _ans.Count() > 0 ? Convert.ToDecimal(_correct) / Convert.ToDecimal(_ans.Count()) : 0;
                     _score = _score * 100;
                     decimal _score1 = Math.Round(_score, 2);
 
@@ -210,7 +211,7 @@ namespace com.ralrira.calrarex.manager
                     var progressBar = ProgressDialog.Show(this, "Please wait...", "Processing your data...", true);
                     // The thread only posts the work back with RunOnUiThread. The repository
                     // calls, navigation and button reset all run on the UI thread. The progress
-                    // dialog is hidden by a second post queued after the first one.
+                    // dialog is dismissed by a second post queued after the first one.
                     new Thread(new ThreadStart(delegate
                     {
                         RunOnUiThread(() =>
@@ -306,7 +307,7 @@ namespace com.ralrira.calrarex.manager
                             button.Text = "NEXT";
                         });
 
-                        RunOnUiThread(() => { progressBar.Hide(); });
+                        RunOnUiThread(() => { progressBar.Dismiss(); });
                     })).Start();
                 }
             };

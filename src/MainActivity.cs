@@ -39,6 +39,7 @@ namespace com.ralrira.calrarex.manager
 		IRepository<Training> _repo = new Repository<Training> ();
 
 		ImageView btnServer;
+		EventHandler appStoreNotFound;
 		/// <summary>
 		/// The order matters. Views are looked up in FnInitialization before TapEvent and
 		/// FnBindMenu attach handlers to them, and the tables are created before _repo is queried
@@ -95,16 +96,23 @@ namespace com.ralrira.calrarex.manager
 			}
 
 			// The handler is attached before Run, so a missing store is already reported during
-			// that first prompt.
-			AuditApp.Android.AndroidPlaystoreAudit.Instance.AppStoreNotFound += (sender, e) => {
+			// that first prompt; OnDestroy detaches it again.
+			appStoreNotFound = (sender, e) => {
 				Toast.MakeText (this, "Cannot find appstore", ToastLength.Long).Show ();
 			};
+			AuditApp.Android.AndroidPlaystoreAudit.Instance.AppStoreNotFound += appStoreNotFound;
 
 			// present prompt to user (based on settings in GlobalApplication)
 			AuditApp.Android.AndroidPlaystoreAudit.Instance.Run (this);
 
 
 
+		}
+
+		protected override void OnDestroy ()
+		{
+			AuditApp.Android.AndroidPlaystoreAudit.Instance.AppStoreNotFound -= appStoreNotFound;
+			base.OnDestroy ();
 		}
 
 		private void SyncToServer ()
@@ -277,7 +285,7 @@ namespace com.ralrira.calrarex.manager
 		private string createDatabase (String path)
 		{
 			try {
-				var connection = new SQLite.SQLiteConnection (path);
+				using var connection = new SQLite.SQLiteConnection (path);
 
 				connection.CreateTable<Person> ();
 				connection.CreateTable<Training> ();
@@ -311,8 +319,8 @@ namespace com.ralrira.calrarex.manager
 			var _que2 = _que.Where (x => !string.IsNullOrEmpty (x.QuestionImage)).ToList ();
 			var strPath = Environment.GetFolderPath (Environment.SpecialFolder.MyDocuments);
 			var strDirPath = Path.Combine (strPath, "K53_Images");
-			// GetFiles throws if the K53_Images folder does not exist.
-			var strFiles = System.IO.Directory.GetFiles (strDirPath);
+			// No K53_Images folder yet (nothing downloaded) counts as no files.
+			var strFiles = System.IO.Directory.Exists (strDirPath) ? System.IO.Directory.GetFiles (strDirPath) : new string[0];
 
 			Toast.MakeText (this, string.Format ("{0}Files" ,strFiles.ToList ().Count()), ToastLength.Long).Show ();
 
@@ -321,7 +329,7 @@ namespace com.ralrira.calrarex.manager
 			var _per = _repoPerson.Get<Person> ().FirstOrDefault ();
 
 
-			if (_per != null) {
+			if (_per == null) {
 				_person.FirstName = "Sample";
 				_person.PersonId = 2956;
 				_person.LastName = "Tester";

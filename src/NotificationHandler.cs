@@ -77,7 +77,7 @@ namespace com.ralrira.calrarex.manager
 				// the repository so the list shows what is actually left.
 				var externalStorage = System.Environment.GetFolderPath(System.Environment.SpecialFolder.MyDocuments);
 				string dbPath = System.IO.Path.Combine(externalStorage, UILogic.DBName());
-				var db = new SQLiteConnection(dbPath);
+				using var db = new SQLiteConnection(dbPath);
 				// Removes all rows with no confirmation; the "back" button acts as a clear-all.
 				db.Execute("DELETE FROM NotificationMessage " );
 
@@ -330,7 +330,7 @@ namespace com.ralrira.calrarex.manager
         {
                     try
                     {
-                        var connection = new SQLiteConnection(path);
+                        using var connection = new SQLiteConnection(path);
                         connection.CreateTable<NotificationMessage>();
                         return "Database created";
                     }
@@ -463,9 +463,19 @@ namespace com.ralrira.calrarex.manager
                     var json = JsonConvert.SerializeObject(person, Formatting.Indented);
                     var content = new StringContent(json, System.Text.Encoding.UTF8, "application/json");
 
-                    // If PostAsync throws (timeout, DNS) the exception escapes this async handler
-                    // and the dialog stays on screen.
-                    HttpResponseMessage response = await client.PostAsync(UILogic.BaseURL() + "/api/Person/CreatePerson", content);
+                    // If PostAsync throws (timeout, DNS, no server) it is shown as a failed registration.
+                    HttpResponseMessage response;
+                    try
+                    {
+                        response = await client.PostAsync(UILogic.BaseURL() + "/api/Person/CreatePerson", content);
+                    }
+                    catch (Exception)
+                    {
+                        btnLogin.Text = "SUBMIT";
+                        Toast.MakeText(this, "Registration failed. Please try again later", ToastLength.Short).Show();
+                        dialog.Dismiss();
+                        return;
+                    }
 
                     var resp = response;
 
@@ -536,9 +546,8 @@ namespace com.ralrira.calrarex.manager
                         Toast.MakeText(this, "Registration failed. Please try again later", ToastLength.Short).Show();
                     }
 
-                    // Hide is reached on both success and failure, but after Finish on success, so
-                    // the dialog may outlive the activity.
-                    dialog.Hide();
+                    // Dismissed on both success and failure, so the dialog does not outlive the activity.
+                    dialog.Dismiss();
                 }
                 else
                 {

@@ -99,7 +99,15 @@ namespace com.ralrira.calrarex.manager
                     dialog.SetMessage("Loading... Please wait...");
                     dialog.SetCancelable(false);
                     dialog.Show();
-                    var result = await UILogic.SyncData();
+                    var result = 0;
+                    try
+                    {
+                        result = await UILogic.SyncData();
+                    }
+                    catch (Exception)
+                    {
+                        Toast.MakeText(Application.Context, "Tap on the sync button below to load tests", ToastLength.Short).Show();
+                    }
                     if (result > 0)
                     {
                         data = _repo.Get<Training>().ToList();
@@ -115,7 +123,7 @@ namespace com.ralrira.calrarex.manager
                         adapter = new TrainingAdapter(this, items.ToList());
                         list.Adapter = adapter;
                     }
-                    dialog.Hide();
+                    dialog.Dismiss();
                 }
                 else
                 {
@@ -133,7 +141,7 @@ namespace com.ralrira.calrarex.manager
             this.Finish();
         }
 
-        private void List_ItemClick(object sender, AdapterView.ItemClickEventArgs e)
+        private async void List_ItemClick(object sender, AdapterView.ItemClickEventArgs e)
         {
 
             var counter = _repo2.Get().Where(x => x.Completed.Equals(true)).ToList().Count();
@@ -152,7 +160,7 @@ namespace com.ralrira.calrarex.manager
                 return;
             }
 
-            int trainingId = Convert.ToInt16(e.Id);
+            int trainingId = Convert.ToInt32(e.Id);
             var data = _repo.Get().ToList();
             var audit = data.FirstOrDefault(x => x.Id.Equals(trainingId));
 
@@ -166,11 +174,20 @@ namespace com.ralrira.calrarex.manager
 
                     if (ai != null && ai.IsConnected)
                     {
-                        var client = new HttpClient();
+                        using var client = new HttpClient();
 
-                        var request = client.GetAsync(UILogic.BaseURL() + "/api/person/ActivationProcess");
-                        var response = request.Result.Content.ReadAsStringAsync();
-                        var jsonoutput = JsonConvert.DeserializeObject<PostDataResult>(response.Result.ToString());
+                        PostDataResult jsonoutput;
+                        try
+                        {
+                            using var request = await client.GetAsync(UILogic.BaseURL() + "/api/person/ActivationProcess");
+                            var response = await request.Content.ReadAsStringAsync();
+                            jsonoutput = JsonConvert.DeserializeObject<PostDataResult>(response);
+                        }
+                        catch (Exception)
+                        {
+                            Toast.MakeText(this, "No active internet connection found. Please make sure you are connected to internet", ToastLength.Short).Show();
+                            return;
+                        }
 
                         AlertDialog.Builder alert = new AlertDialog.Builder(this);
                         alert.SetMessage(jsonoutput.Message);

@@ -83,9 +83,8 @@ namespace com.ralrira.calrarex.manager
 
             var totalCorrectAnswer = listResult.Count(x => x.Correct.Equals(true));
 
-            // With no attempt rows, the divisor is zero and decimal division throws
-            // DivideByZeroException. This happens before any view text is set.
-            decimal doubleval = Convert.ToDecimal(totalCorrectAnswer) / Convert.ToDecimal(listResult.Count);
+            // With no attempt rows the percentage is 0.
+            decimal doubleval = listResult.Count > 0 ? Convert.ToDecimal(totalCorrectAnswer) / Convert.ToDecimal(listResult.Count) : 0;
             doubleval = doubleval * 100;
 
             // Rounds to two places, so 2 of 3 correct gives 66.666… and then 66.67. The same
@@ -104,7 +103,7 @@ namespace com.ralrira.calrarex.manager
 
             try
             {
-                var client = new HttpClient();
+                using var client = new HttpClient();
                 PersonTrainingDTO p = new PersonTrainingDTO();
                 p.TrainingId = item.Id;
 
@@ -175,13 +174,13 @@ namespace com.ralrira.calrarex.manager
             try
             {
 
-                var client = new HttpClient();
+                using var client = new HttpClient();
                 var json = JsonConvert.SerializeObject(p, Formatting.Indented);
 
                 var content = new StringContent(json, Encoding.UTF8, "application/json");
                 // .Result blocks the calling thread until the post completes. Here it runs on the
                 // task-pool thread started in OnCreate.
-                var response = new HttpClient().PostAsync(UILogic.BaseURL() +
+                using var response = client.PostAsync(UILogic.BaseURL() +
                                            "/api/Person/CreatePersonPersonTraining", content).Result;
             }
             catch

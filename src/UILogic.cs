@@ -17,12 +17,12 @@ namespace com.ralrira.calrarex.manager
     {
         public static string BaseURL()
         {
-            return Environment.GetEnvironmentVariable("LEARNERS_API_URL") ?? "http://api.provisional.example";
+            return Environment.GetEnvironmentVariable("LEARNERS_API_URL") ?? "https://api.provisional.example";
         }
 
         public static string SiteuRL()
         {
-            return Environment.GetEnvironmentVariable("LEARNERS_SITE_URL") ?? "http://www.provisional.example";
+            return Environment.GetEnvironmentVariable("LEARNERS_SITE_URL") ?? "https://www.provisional.example";
         }
 
         public static string DBName()
@@ -63,7 +63,7 @@ namespace com.ralrira.calrarex.manager
             {
                 var documents = System.Environment.GetFolderPath(System.Environment.SpecialFolder.MyDocuments);
                 var dbPath = Path.Combine(documents, DBName());
-                var _database = new SQLite.SQLiteConnection(dbPath);
+                using var _database = new SQLite.SQLiteConnection(dbPath);
                 var today = DateTime.Now;
                 return (_database.Table<Person>().Select(b => b)).FirstOrDefault();
             }
@@ -79,7 +79,7 @@ namespace com.ralrira.calrarex.manager
             {
                 var documents = System.Environment.GetFolderPath(System.Environment.SpecialFolder.MyDocuments);
                 var dbPath = Path.Combine(documents, DBName());
-                var _database = new SQLite.SQLiteConnection(dbPath);
+                using var _database = new SQLite.SQLiteConnection(dbPath);
                 var today = DateTime.Now;
                 var auth = (_database.Table<Person>().Select(b => b)).FirstOrDefault();
                 if (auth.Id > 0)
@@ -151,13 +151,14 @@ namespace com.ralrira.calrarex.manager
                     var imageModel = new ImageUploadModel();
                     imageModel.FileName = question.QuestionImage;
                     imageModel.ImageFile = File.ReadAllBytes(path);
-                    MultipartFormDataContent form = new MultipartFormDataContent();
+                    using MultipartFormDataContent form = new MultipartFormDataContent();
                     var jsonToSend = Newtonsoft.Json.JsonConvert.SerializeObject(imageModel, new Newtonsoft.Json.JsonSerializerSettings { ContractResolver = new Newtonsoft.Json.Serialization.CamelCasePropertyNamesContractResolver() });
                     form.Add(new StringContent(jsonToSend, Encoding.UTF8, "application/json"), "imageset");
                     var file = new ByteArrayContent(imageModel.ImageFile);
                     file.Headers.ContentType = new System.Net.Http.Headers.MediaTypeHeaderValue("image/png");
                     form.Add(file, "image1", DateTime.Now.ToFileTime().ToString());
-                    var response = new HttpClient().PostAsync(BaseURL() + "/api/Person/SynImagesFromDevices", form).Result;
+                    using var client = new HttpClient();
+                    using var response = client.PostAsync(BaseURL() + "/api/Person/SynImagesFromDevices", form).Result;
                     var response2 = response.Content.ReadAsStringAsync().Result;
                     var isWorked = response.IsSuccessStatusCode;
                 }
@@ -168,34 +169,37 @@ namespace com.ralrira.calrarex.manager
         {
             var documents = System.Environment.GetFolderPath(System.Environment.SpecialFolder.MyDocuments);
             var dbPath = Path.Combine(documents, DBName());
-            var _database = new SQLite.SQLiteConnection(dbPath);
-            var client = new HttpClient();
-            /* Remove previous records */
+            using var _database = new SQLite.SQLiteConnection(dbPath);
+            using var client = new HttpClient();
+            /* this is to load training */
+            var result = await client.GetAsync(BaseURL()+"/api/training");
+            result.EnsureSuccessStatusCode();
+            var response2 = result.Content.ReadAsStringAsync();
+            var jsonoutput = JsonConvert.DeserializeObject<List<Training>>(response2.Result.ToString());
+            /* this is to load training questions */
+            result = await client.GetAsync(BaseURL()+"/api/Questionnaire");
+            result.EnsureSuccessStatusCode();
+            var response3 = result.Content.ReadAsStringAsync();
+            var questions = JsonConvert.DeserializeObject<List<Questionnaire>>(response3.Result.ToString());
+            /* this is to load training questions options */
+            result = await client.GetAsync(BaseURL()+"/api/QuestionnaireAnswerOption");
+            result.EnsureSuccessStatusCode();
+            var response4 = result.Content.ReadAsStringAsync();
+            var options = JsonConvert.DeserializeObject<List<QuestionnaireAnswerOption>>(response4.Result.ToString());
+            /* Remove previous records, once all three lists have downloaded */
             _database.Execute("DELETE FROM Training ");
             _database.Execute("DELETE FROM Questionnaire ");
             _database.Execute("DELETE FROM QuestionnaireAnswerOption ");
-            /* this is to load training */
-            var result = await client.GetAsync(BaseURL()+"/api/training");
-            var response2 = result.Content.ReadAsStringAsync();
-            var jsonoutput = JsonConvert.DeserializeObject<List<Training>>(response2.Result.ToString());
             if (jsonoutput.ToList().Count > 0)
             {
                 var repo = new Repository<Training>();
                 repo.InsertMultiple(jsonoutput);
             }
-            /* this is to load training questions */
-            result = await client.GetAsync(BaseURL()+"/api/Questionnaire");
-            var response3 = result.Content.ReadAsStringAsync();
-            var questions = JsonConvert.DeserializeObject<List<Questionnaire>>(response3.Result.ToString());
             if (questions.ToList().Count > 0)
             {
                 var repo2 = new Repository<Questionnaire>();
                 repo2.InsertMultiple(questions);
             }
-            /* this is to load training questions options */
-            result = await client.GetAsync(BaseURL()+"/api/QuestionnaireAnswerOption");
-            var response4 = result.Content.ReadAsStringAsync();
-            var options = JsonConvert.DeserializeObject<List<QuestionnaireAnswerOption>>(response4.Result.ToString());
             if (options.ToList().Count > 0)
             {
                 var repo3 = new Repository<QuestionnaireAnswerOption>();
@@ -214,7 +218,7 @@ namespace com.ralrira.calrarex.manager
                 catch { }
                 foreach (Questionnaire question in records)
                 {
-                    WebClient wc = new WebClient();
+                    using WebClient wc = new WebClient();
                     var stringPath = Path.Combine(localfileUrl, question.QuestionImage);
                     if (!IsInsideFolder(localfileUrl, stringPath))
                     {

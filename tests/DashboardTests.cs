@@ -1,3 +1,4 @@
+using System.IO;
 using System.Linq;
 using com.ralrira.calrarex.manager;
 using StandIn;
@@ -37,13 +38,17 @@ namespace Tests
         }
 
         [Fact]
-        public void SettingsButtonCountsPicturesAndAddsTheSampleProfile()
+        public void SettingsButtonCountsPicturesAndAddsTheSampleProfileOnce()
         {
-            Register();
+            Run("wait");
             Assert.Contains("toast: 1Files\ntoast: 1 Saved", Run("tap btn_settings"));
             Run("wait");
-            Assert.Equal(new[] { "Ann", "Sample" }, new Repository<Person>().Get().Select(p => p.FirstName));
-            lock (Server.Log) Assert.Equal(2, Server.Log.Count(l => l.StartsWith("GET /api/person/RegisterDevice")));
+            Directory.Delete(Path.Combine(Documents, "K53_Images"), true);
+            Assert.Contains("toast: 0Files\ntoast: 0 Saved", Run("tap btn_settings"));
+            Run("wait");
+            var person = new Repository<Person>().Get().Single();
+            Assert.Equal(("Sample", 2956), (person.FirstName, person.PersonId));
+            lock (Server.Log) Assert.Single(Server.Log, l => l.StartsWith("GET /api/person/RegisterDevice?personId=2956&"));
             Assert.Empty(Platform.Dialogs);
         }
     }

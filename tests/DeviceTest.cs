@@ -31,6 +31,15 @@ namespace Tests
             if (boot) Boot();
         }
 
+        /// <summary>Points the app at a port where no server listens, as when its web server is down.</summary>
+        protected void ServerDown()
+        {
+            var listener = new TcpListener(IPAddress.Loopback, 0);
+            listener.Start();
+            Environment.SetEnvironmentVariable("LEARNERS_API_URL", "http://127.0.0.1:" + ((IPEndPoint)listener.LocalEndpoint).Port);
+            listener.Stop();
+        }
+
         protected string DataFolder => Path.Combine(Folder, "device");
         protected string Documents => Path.Combine(DataFolder, "Documents");
 

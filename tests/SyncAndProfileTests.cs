@@ -46,6 +46,12 @@ namespace Tests
             Environment.SetEnvironmentVariable("LEARNERS_PING_HOST", "host.invalid");
             Assert.Contains("toast: Tap on the sync button below to load tests", Run("tap btnDescExpander"));
             Assert.Equal(1, Requests("/api/training"));
+
+            Environment.SetEnvironmentVariable("LEARNERS_PING_HOST", "127.0.0.1");
+            ServerDown();
+            Assert.Contains("toast: Tap on the sync button below to load tests", Run("tap btnDescExpander"));
+            Assert.DoesNotContain("progress:", Run("wait"));
+            Assert.Equal((2, 6), (new Repository<Training>().Get().Count, new Repository<Questionnaire>().Get().Count));
         }
 
         [Fact]
@@ -85,6 +91,11 @@ namespace Tests
             Run("network off");
             Assert.Contains("toast: No active internet connection found", Run("tap ctnSubmit"));
             Assert.Equal("ProfileActivity", Activity);
+            Run("network on");
+            ServerDown();
+            Assert.Contains("toast: Registration failed. Please try again later", Run("tap ctnSubmit"));
+            Assert.Contains("ctnSubmit: SUBMIT", Screen);
+            Assert.DoesNotContain("progress:", Screen);
             Assert.Empty(Server.People);
             Assert.False(UILogic.IsLoggedUser());
         }

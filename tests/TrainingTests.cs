@@ -70,6 +70,10 @@ namespace Tests
             Run("network off");
             Assert.Contains("toast: No active internet connection found", Run("item viewSwitcher2 1"));
             Run("network on");
+            var url = Environment.GetEnvironmentVariable("LEARNERS_API_URL");
+            ServerDown();
+            Assert.Contains("toast: No active internet connection found", Run("item viewSwitcher2 1"));
+            Environment.SetEnvironmentVariable("LEARNERS_API_URL", url);
 
             Take(0, true, true, true);
             Home();
@@ -127,6 +131,13 @@ namespace Tests
             Assert.Equal(2, Platform.Stack.Count(a => a is TrainingAttemptResultActivity));
             Click("TrainingResultActivity", "btnNext");
             Assert.Equal("MainActivity", Platform.Stack.Last(a => !(a is TrainingAttemptResultActivity)).GetType().Name);
+
+            // A test whose questions a sync removed while the list still shows it scores 0.
+            Home();
+            Run("item GridView 2");
+            using (var db = new SQLite.SQLiteConnection(Path.Combine(Documents, UILogic.DBName())))
+                db.Execute("DELETE FROM Questionnaire WHERE TrainingId = ?", 1);
+            Assert.Contains("TrainingAttempts_Score: 0 % (0/0)", Run("item viewSwitcher2 0"));
         }
 
         [Fact]

@@ -56,6 +56,8 @@ namespace Android.App
 
         internal void CallOnCreate() { OnCreate(null); }
         protected virtual void OnCreate(Bundle savedInstanceState) { }
+        internal void CallOnDestroy() { OnDestroy(); }
+        protected virtual void OnDestroy() { }
 
         public bool RequestWindowFeature(WindowFeatures feature) { return Window.RequestFeature(feature); }
 

@@ -137,10 +137,13 @@ namespace StandIn
                 throw new ActivityNotFoundException("No Activity found to handle " + intent.Action + " " + intent.Data);
         }
 
+        /// <summary>Takes the activity off the back stack, closes its dialogs and then destroys it, as the platform does after finish().</summary>
         public static void Finish(Activity activity)
         {
-            lock (Stack) Stack.Remove(activity);
+            bool removed;
+            lock (Stack) removed = Stack.Remove(activity);
             lock (Dialogs) Dialogs.RemoveAll(d => d.Owner == activity);
+            if (removed) Post(activity.CallOnDestroy);
         }
 
         public static void StartService(Intent intent)
