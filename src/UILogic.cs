@@ -143,6 +143,7 @@ namespace com.ralrira.calrarex.manager
             string localfileUrl = Path.Combine(sysPath, "K53_Images");
             string[] localfileEntries;
             localfileEntries = Directory.GetFiles(localfileUrl);
+            using var client = new HttpClient();
             foreach (Questionnaire question in records)
             {
                 string path = Path.Combine(localfileUrl, question.QuestionImage);
@@ -157,7 +158,6 @@ namespace com.ralrira.calrarex.manager
                     var file = new ByteArrayContent(imageModel.ImageFile);
                     file.Headers.ContentType = new System.Net.Http.Headers.MediaTypeHeaderValue("image/png");
                     form.Add(file, "image1", DateTime.Now.ToFileTime().ToString());
-                    using var client = new HttpClient();
                     using var response = client.PostAsync(BaseURL() + "/api/Person/SynImagesFromDevices", form).Result;
                     var response2 = response.Content.ReadAsStringAsync().Result;
                     var isWorked = response.IsSuccessStatusCode;

@@ -20,10 +20,7 @@ namespace Tests
 
         protected DeviceTest(bool boot = true)
         {
-            var listener = new TcpListener(IPAddress.Loopback, 0);
-            listener.Start();
-            var port = ((IPEndPoint)listener.LocalEndpoint).Port;
-            listener.Stop();
+            var port = FreePort();
             Server = Server.Start(port, Path.Combine(Folder, "server"));
             Environment.SetEnvironmentVariable("LEARNERS_API_URL", "http://127.0.0.1:" + port);
             Environment.SetEnvironmentVariable("LEARNERS_SITE_URL", "http://127.0.0.1:" + port);
@@ -34,10 +31,16 @@ namespace Tests
         /// <summary>Points the app at a port where no server listens, as when its web server is down.</summary>
         protected void ServerDown()
         {
+            Environment.SetEnvironmentVariable("LEARNERS_API_URL", "http://127.0.0.1:" + FreePort());
+        }
+
+        static int FreePort()
+        {
             var listener = new TcpListener(IPAddress.Loopback, 0);
             listener.Start();
-            Environment.SetEnvironmentVariable("LEARNERS_API_URL", "http://127.0.0.1:" + ((IPEndPoint)listener.LocalEndpoint).Port);
+            var port = ((IPEndPoint)listener.LocalEndpoint).Port;
             listener.Stop();
+            return port;
         }
 
         protected string DataFolder => Path.Combine(Folder, "device");
