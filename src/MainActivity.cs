@@ -34,7 +34,7 @@ namespace com.ralrira.calrarex.manager
 		int intDisplayWidth;
 		MenuHandler menu = new MenuHandler ();
 		bool isSingleTapFired = false;
-		TextView txtActionBarText, txtPageName, txtDescription;
+		TextView txtActionBarText, txtDescription;
 		ImageView btnDescExpander;
 		IRepository<Training> _repo = new Repository<Training> ();
 
@@ -62,11 +62,11 @@ namespace com.ralrira.calrarex.manager
 			List<DashboardItem> lstDashboardItems = new List<DashboardItem> {
 				new DashboardItem { Id=1, Title = "Register", InnerText = "register to take online tests", ImageId = Resource.Drawable.ic_images},
 				new DashboardItem { Id=2, Title = "My Profile", InnerText = "view, update your profile", ImageId = Resource.Drawable.ic_images },
-				new DashboardItem { Id=3, Title = "ScoreCard", InnerText = "view your highest scores", ImageId = 2130837534, },
-				new DashboardItem { Id=4, Title = "Take Test", InnerText = "complete learners practical tests", ImageId = 2130837551, },
-				new DashboardItem { Id=5, Title = "My Results", InnerText = "view previous tests results", ImageId = 2130837544,  },
-				new DashboardItem { Id=6, Title = "Share App", InnerText = "share the app with friends", ImageId = 2130837546,  },
-				new DashboardItem { Id=7, Title = "Review App", InnerText = "add your review on the app", ImageId = 2130837543,  },
+				new DashboardItem { Id=3, Title = "ScoreCard", InnerText = "view your highest scores", ImageId = Resource.Drawable.icon_dashboard, },
+				new DashboardItem { Id=4, Title = "Take Test", InnerText = "complete learners practical tests", ImageId = Resource.Drawable.icon_testapp, },
+				new DashboardItem { Id=5, Title = "My Results", InnerText = "view previous tests results", ImageId = Resource.Drawable.icon_result,  },
+				new DashboardItem { Id=6, Title = "Share App", InnerText = "share the app with friends", ImageId = Resource.Drawable.icon_shareapp,  },
+				new DashboardItem { Id=7, Title = "Review App", InnerText = "add your review on the app", ImageId = Resource.Drawable.icon_rateapp,  },
 
 
 			};
@@ -84,15 +84,12 @@ namespace com.ralrira.calrarex.manager
 
 			// An empty Training table starts a background sync with argument 0, while the push
 			// "sync" message uses 1.
-			var trainingItems = _repo.Get<Training> ();
+			var trainingItems = _repo.Get ();
 
-			if (trainingItems.ToList ().Count.Equals (0)) {
+			if (trainingItems.Count.Equals (0)) {
 				Toast.MakeText (Android.App.Application.Context, "Syncing tests to the device, you will get confirmation once done.", ToastLength.Short).Show ();
 
-				Task.Factory.StartNew (async () => {
-					int intX = await UILogic.SyncData (0);
-					return intX;
-				});
+				Task.Factory.StartNew (() => UILogic.SyncData (0));
 			}
 
 			// The handler is attached before Run, so a missing store is already reported during
@@ -118,7 +115,7 @@ namespace com.ralrira.calrarex.manager
 		private void SyncToServer ()
 		{
 			btnServer = FindViewById<ImageView> (Resource.Id.btn_settings);
-			btnServer.Click += bt;
+			btnServer.Click += OnSettingsButton_Clicked;
 		}
 
 		/// <summary>
@@ -183,10 +180,10 @@ namespace com.ralrira.calrarex.manager
 			txtDescription = FindViewById<TextView> (Resource.Id.txt_description);
 			btnDescExpander = FindViewById<ImageView> (Resource.Id.btn_descExpander);
 
-			Display intDisplay = WindowManager.DefaultDisplay;
-			Point intP = new Point ();
-			intDisplay.GetSize (intP);
-			intDisplayWidth = intP.X;
+			Display display = WindowManager.DefaultDisplay;
+			Point size = new Point ();
+			display.GetSize (size);
+			intDisplayWidth = size.X;
 			//2/3 of the screen width
 			intDisplayWidth = intDisplayWidth - (intDisplayWidth / 3);
 			// The cast assumes the menu sits in a RelativeLayout. The changed params are assigned
@@ -301,7 +298,7 @@ namespace com.ralrira.calrarex.manager
 			}
 		}
 
-		private  void bt (object sender, EventArgs e)
+		private  void OnSettingsButton_Clicked (object sender, EventArgs e)
 		{
 
 
@@ -314,19 +311,16 @@ namespace com.ralrira.calrarex.manager
 			progress.SetCancelable (false);
 			progress.Show ();
 
-			IRepository<Questionnaire> _repo = new Repository<Questionnaire> ();
-			var _que = _repo.Get<Questionnaire> (x => x.TrainingId > 0).ToList ();
-			var _que2 = _que.Where (x => !string.IsNullOrEmpty (x.QuestionImage)).ToList ();
 			var strPath = Environment.GetFolderPath (Environment.SpecialFolder.MyDocuments);
 			var strDirPath = Path.Combine (strPath, "K53_Images");
 			// No K53_Images folder yet (nothing downloaded) counts as no files.
 			var strFiles = System.IO.Directory.Exists (strDirPath) ? System.IO.Directory.GetFiles (strDirPath) : new string[0];
 
-			Toast.MakeText (this, string.Format ("{0}Files" ,strFiles.ToList ().Count()), ToastLength.Long).Show ();
+			Toast.MakeText (this, string.Format ("{0}Files" ,strFiles.Length), ToastLength.Long).Show ();
 
 			var _person = new Person ();
 			IRepository<Person> _repoPerson = new Repository<Person> ();
-			var _per = _repoPerson.Get<Person> ().FirstOrDefault ();
+			var _per = _repoPerson.Get ().FirstOrDefault ();
 
 
 			if (_per == null) {
@@ -350,7 +344,7 @@ namespace com.ralrira.calrarex.manager
 
 
 
-			Toast.MakeText (this, string.Format ("{0} Saved", strFiles.ToList ().Count () ), ToastLength.Long).Show ();
+			Toast.MakeText (this, string.Format ("{0} Saved", strFiles.Length), ToastLength.Long).Show ();
 
 			progress.Hide ();
 
