@@ -117,7 +117,7 @@ namespace com.ralrira.calrarex.manager
                         }
                         else
                         {
-                            Koush.UrlImageViewHelper.SetUrlDrawable(image, String.Format("{0}/uploads/{1}", UILogic.SiteuRL(), question.QuestionImage), Resource.Drawable.nordebex);
+                            Koush.UrlImageViewHelper.SetUrlDrawable(image, String.Format("{0}/uploads/{1}", UILogic.SiteURL(), question.QuestionImage), Resource.Drawable.nordebex);
                             
                         }
                     }

@@ -88,7 +88,7 @@ namespace com.ralrira.calrarex.manager
 
                 if (ai != null && ai.IsConnected)
                 {
-                    if (!UILogic.iSServerReachable())
+                    if (!UILogic.IsServerReachable())
                     {
                         Toast.MakeText(Application.Context, "Tap on the sync button below to load tests", ToastLength.Short).Show();
                         return;

@@ -20,7 +20,7 @@ namespace com.ralrira.calrarex.manager
             return Environment.GetEnvironmentVariable("LEARNERS_API_URL") ?? "https://api.provisional.example";
         }
 
-        public static string SiteuRL()
+        public static string SiteURL()
         {
             return Environment.GetEnvironmentVariable("LEARNERS_SITE_URL") ?? "https://www.provisional.example";
         }
@@ -35,7 +35,7 @@ namespace com.ralrira.calrarex.manager
             return "Provisional Leaners Guide";
         }
 
-        public static bool iSServerReachable()
+        public static bool IsServerReachable()
         {
             try
             {
@@ -64,8 +64,7 @@ namespace com.ralrira.calrarex.manager
                 var documents = System.Environment.GetFolderPath(System.Environment.SpecialFolder.MyDocuments);
                 var dbPath = Path.Combine(documents, DBName());
                 using var _database = new SQLite.SQLiteConnection(dbPath);
-                var today = DateTime.Now;
-                return (_database.Table<Person>().Select(b => b)).FirstOrDefault();
+                return _database.Table<Person>().FirstOrDefault();
             }
             catch
             {
@@ -80,8 +79,7 @@ namespace com.ralrira.calrarex.manager
                 var documents = System.Environment.GetFolderPath(System.Environment.SpecialFolder.MyDocuments);
                 var dbPath = Path.Combine(documents, DBName());
                 using var _database = new SQLite.SQLiteConnection(dbPath);
-                var today = DateTime.Now;
-                var auth = (_database.Table<Person>().Select(b => b)).FirstOrDefault();
+                var auth = _database.Table<Person>().FirstOrDefault();
                 if (auth.Id > 0)
                 {
                     return true;
@@ -136,8 +134,8 @@ namespace com.ralrira.calrarex.manager
 
         public static void SyncImageRecords()
         {
-            IRepository<Questionnaire> _repo3 = new Repository<Questionnaire>();
-            var questions = _repo3.Get<Questionnaire>(x => x.TrainingId > 0).ToList();
+            IRepository<Questionnaire> repo = new Repository<Questionnaire>();
+            var questions = repo.Get(x => x.TrainingId > 0);
             var records = questions.Where(x => !String.IsNullOrEmpty(x.QuestionImage)).ToList();
             var sysPath = Environment.GetFolderPath(Environment.SpecialFolder.MyDocuments);
             string localfileUrl = Path.Combine(sysPath, "K53_Images");
@@ -159,8 +157,6 @@ namespace com.ralrira.calrarex.manager
                     file.Headers.ContentType = new System.Net.Http.Headers.MediaTypeHeaderValue("image/png");
                     form.Add(file, "image1", DateTime.Now.ToFileTime().ToString());
                     using var response = client.PostAsync(BaseURL() + "/api/Person/SynImagesFromDevices", form).Result;
-                    var response2 = response.Content.ReadAsStringAsync().Result;
-                    var isWorked = response.IsSuccessStatusCode;
                 }
             }
         }
@@ -174,33 +170,30 @@ namespace com.ralrira.calrarex.manager
             /* this is to load training */
             var result = await client.GetAsync(BaseURL()+"/api/training");
             result.EnsureSuccessStatusCode();
-            var response2 = result.Content.ReadAsStringAsync();
-            var jsonoutput = JsonConvert.DeserializeObject<List<Training>>(response2.Result.ToString());
+            var trainings = JsonConvert.DeserializeObject<List<Training>>(await result.Content.ReadAsStringAsync());
             /* this is to load training questions */
             result = await client.GetAsync(BaseURL()+"/api/Questionnaire");
             result.EnsureSuccessStatusCode();
-            var response3 = result.Content.ReadAsStringAsync();
-            var questions = JsonConvert.DeserializeObject<List<Questionnaire>>(response3.Result.ToString());
+            var questions = JsonConvert.DeserializeObject<List<Questionnaire>>(await result.Content.ReadAsStringAsync());
             /* this is to load training questions options */
             result = await client.GetAsync(BaseURL()+"/api/QuestionnaireAnswerOption");
             result.EnsureSuccessStatusCode();
-            var response4 = result.Content.ReadAsStringAsync();
-            var options = JsonConvert.DeserializeObject<List<QuestionnaireAnswerOption>>(response4.Result.ToString());
+            var options = JsonConvert.DeserializeObject<List<QuestionnaireAnswerOption>>(await result.Content.ReadAsStringAsync());
             /* Remove previous records, once all three lists have downloaded */
             _database.Execute("DELETE FROM Training ");
             _database.Execute("DELETE FROM Questionnaire ");
             _database.Execute("DELETE FROM QuestionnaireAnswerOption ");
-            if (jsonoutput.ToList().Count > 0)
+            if (trainings.Count > 0)
             {
                 var repo = new Repository<Training>();
-                repo.InsertMultiple(jsonoutput);
+                repo.InsertMultiple(trainings);
             }
-            if (questions.ToList().Count > 0)
+            if (questions.Count > 0)
             {
                 var repo2 = new Repository<Questionnaire>();
                 repo2.InsertMultiple(questions);
             }
-            if (options.ToList().Count > 0)
+            if (options.Count > 0)
             {
                 var repo3 = new Repository<QuestionnaireAnswerOption>();
                 repo3.InsertMultiple(options);
@@ -209,8 +202,7 @@ namespace com.ralrira.calrarex.manager
             try
             {
                 var records = questions.Where(x => !String.IsNullOrEmpty(x.QuestionImage)).ToList();
-                var documents2 = Environment.GetFolderPath(Environment.SpecialFolder.MyDocuments);
-                string localfileUrl = Path.Combine(documents2, "K53_Images");
+                string localfileUrl = Path.Combine(documents, "K53_Images");
                 try
                 {
                     Directory.CreateDirectory(localfileUrl);
@@ -226,7 +218,7 @@ namespace com.ralrira.calrarex.manager
                     }
                     if (!File.Exists(stringPath))
                     {
-                        Uri URL = new Uri(string.Format("{0}/uploads/{1}", SiteuRL(), question.QuestionImage));
+                        Uri URL = new Uri(string.Format("{0}/uploads/{1}", SiteURL(), question.QuestionImage));
                         wc.Encoding = System.Text.Encoding.UTF8;
                         Java.IO.File file = new Java.IO.File(stringPath);
                         if (file.Exists()) { file.Delete(); }

@@ -85,7 +85,7 @@ namespace com.ralrira.calrarex.manager.ListAdapters
                 else {
                     // When no local copy exists the picture is loaded from the server's uploads
                     // path, with a placeholder shown until it arrives.
-                    Koush.UrlImageViewHelper.SetUrlDrawable(imgQuestion, string.Format("{0}/uploads/{1}", UILogic.SiteuRL(), item.QuestionImage), Resource.Drawable.imageplaholder);
+                    Koush.UrlImageViewHelper.SetUrlDrawable(imgQuestion, string.Format("{0}/uploads/{1}", UILogic.SiteURL(), item.QuestionImage), Resource.Drawable.imageplaholder);
                 }
             }
             else {
