@@ -24,8 +24,8 @@ namespace com.ralrira.calrarex.manager
 			// The payload is "title|text", and anything after a second '|' is dropped. If there is
 			// no '|', reading index 1 throws.
 			var strData = data.GetString ("message").Split ('|');
-			string strMessage = strData [1].ToString ();
-			string strTitle = strData [0].ToString ();
+			string strMessage = strData [1];
+			string strTitle = strData [0];
 			ProcessMessage (strMessage, strTitle);
 		}
 
@@ -42,7 +42,7 @@ namespace com.ralrira.calrarex.manager
 			}
 
 			if (title.ToLower ().Equals ("activate")) {
-				DoWork ();
+				ActivateProfile ();
 
 
 			}
@@ -53,10 +53,7 @@ namespace com.ralrira.calrarex.manager
 			if (title.ToLower ().Equals ("sync")) {
 			
 				try {
-					Task.Factory.StartNew (async () => {
-						int intX = await UILogic.SyncData (1);
-						return intX;
-					});
+					Task.Factory.StartNew (() => UILogic.SyncData (1));
 
 				} catch {
 				
@@ -73,7 +70,7 @@ namespace com.ralrira.calrarex.manager
 
 		// Only the first stored Person is activated. If no person is stored, nothing changes and
 		// no notification is shown.
-		public void DoWork ()
+		public void ActivateProfile ()
 		{
 
 			IRepository<Person> _repo = new Repository<Person> ();

@@ -42,34 +42,34 @@ namespace com.ralrira.calrarex.manager
             var currActivity = context.ToString();
             // Labels are matched as lower-case substrings, and the checks are not exclusive. A
             // label holding two keywords starts two activities.
-            if (strMenuText.ToLower().Contains("register") && !currActivity.ToString().Contains("ProfileActivity"))
+            if (strMenuText.ToLower().Contains("register") && !currActivity.Contains("ProfileActivity"))
             {
                 context.StartActivity(typeof(ProfileActivity));
                 activity.Finish();
             }
 
-            if (strMenuText.ToLower().Contains("dashboard") && !currActivity.ToString().Contains("MainActivity"))
+            if (strMenuText.ToLower().Contains("dashboard") && !currActivity.Contains("MainActivity"))
             {
                 context.StartActivity(typeof(MainActivity));
                 activity.Finish();
             }
-            if (strMenuText.ToLower().Contains("scoreboard") && !currActivity.ToString().Contains("TrainingScoreBoardActivity"))
+            if (strMenuText.ToLower().Contains("scoreboard") && !currActivity.Contains("TrainingScoreBoardActivity"))
             {
                 context.StartActivity(typeof(TrainingScoreBoardActivity));
                 activity.Finish();
             }
-            if (strMenuText.ToLower().Contains("take") && !currActivity.ToString().Contains("TrainingActivity"))
+            if (strMenuText.ToLower().Contains("take") && !currActivity.Contains("TrainingActivity"))
             {
                 context.StartActivity(typeof(TrainingActivity));
                 activity.Finish();
             }
-            if (strMenuText.ToLower().Contains("results") && !currActivity.ToString().Contains("TrainingAttemptActivity"))
+            if (strMenuText.ToLower().Contains("results") && !currActivity.Contains("TrainingAttemptActivity"))
             {
                 context.StartActivity(typeof(TrainingAttemptActivity));
                 activity.Finish();
             }
 
-            if (strMenuText.ToLower().Contains("notifications") && !currActivity.ToString().Contains("NotificationHandler"))
+            if (strMenuText.ToLower().Contains("notifications") && !currActivity.Contains("NotificationHandler"))
             {
                 context.StartActivity(typeof(NotificationHandler));
                 activity.Finish();
