@@ -34,12 +34,9 @@ namespace com.ralrira.calrarex.manager
         private int intDisplayWidth;
         bool isSingleTapFired = false;
         TextView txtActionBarText;
-        TextView txtPageName;
         TextView txtDescription;
         ImageView btnDescExpander;
-        ProgressDialog _mDialog;
         private int trainingId;
-        private int _sectionId;
         private int persontrainingId;
         MenuHandler menu = new MenuHandler();
         protected override void OnCreate(Bundle bundle)

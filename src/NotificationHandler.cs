@@ -31,7 +31,6 @@ namespace com.ralrira.calrarex.manager
 		int intDisplayWidth;
 		bool isSingleTapFired = false;
 		private TextView txtActionBarText;
-		private TextView txtPageName;
 		private TextView txtDescription;
 		private ImageView btnDescExpander;
         private List<NotificationMessage> records = new List<NotificationMessage>();
@@ -52,14 +51,14 @@ namespace com.ralrira.calrarex.manager
 			ListView list = FindViewById<ListView>(Resource.Id.listNotifications);
 
             IRepository<NotificationMessage> _repo = new Repository<NotificationMessage>();
-            var data = _repo.Get<NotificationMessage>().ToList().OrderByDescending(x=>x.Date).ToList();
+            var data = _repo.Get().OrderByDescending(x=>x.Date).ToList();
             records = data;
 
-            var adapter = new MessageAdapter(this, data.ToList());
+            var adapter = new MessageAdapter(this, data);
 			
 			list.Adapter = adapter;
 
-			list.ItemClick += List_ItemClick; ;
+			list.ItemClick += List_ItemClick;
 
 
 			Button btnBack = FindViewById<Button>(Resource.Id.notificationBtnBack);
@@ -75,15 +74,15 @@ namespace com.ralrira.calrarex.manager
 			{
 				// Deletes every stored notification directly through SQLite, then re-reads through
 				// the repository so the list shows what is actually left.
-				var externalStorage = System.Environment.GetFolderPath(System.Environment.SpecialFolder.MyDocuments);
-				string dbPath = System.IO.Path.Combine(externalStorage, UILogic.DBName());
+				var documents = System.Environment.GetFolderPath(System.Environment.SpecialFolder.MyDocuments);
+				string dbPath = System.IO.Path.Combine(documents, UILogic.DBName());
 				using var db = new SQLiteConnection(dbPath);
 				// Removes all rows with no confirmation; the "back" button acts as a clear-all.
 				db.Execute("DELETE FROM NotificationMessage " );
 
-                data = _repo.Get<NotificationMessage>().ToList().OrderByDescending(x => x.Date).ToList();
+                data = _repo.Get().OrderByDescending(x => x.Date).ToList();
 
-                adapter = new MessageAdapter(this, data.ToList());
+                adapter = new MessageAdapter(this, data);
 
                 records = data;
 
@@ -113,7 +112,7 @@ namespace com.ralrira.calrarex.manager
 			// The adapter's item id is taken as the message's Id; this only matches if
 			// MessageAdapter returns NotificationMessage.Id from GetItemId, otherwise no record is
 			// found and the click does nothing.
-			int itemId = Convert.ToInt32(e.Id.ToString());
+			int itemId = Convert.ToInt32(e.Id);
 
             // Looks up in records rather than the adapter, so records must be reassigned whenever
             // the adapter is rebuilt, as the clear handler does.
@@ -182,7 +181,7 @@ namespace com.ralrira.calrarex.manager
 			intDisplayWidth = size.X;
 			// The side menu takes two thirds of the screen width; on a 1080 px display that is
 			// 1080 - 360 = 720 px.
-			intDisplayWidth = intDisplayWidth - (int)(intDisplayWidth / 3);
+			intDisplayWidth = intDisplayWidth - (intDisplayWidth / 3);
 			using (var menuListLayoutParams = (RelativeLayout.LayoutParams)menuListView.LayoutParameters)
 			{
 				menuListLayoutParams.Width = intDisplayWidth;
@@ -242,7 +241,7 @@ namespace com.ralrira.calrarex.manager
 		{
 			// A left swipe only opens the menu and a right swipe only closes it; both reset the
 			// tap flag so the next icon click works.
-			if ((!menuListView.IsShown))
+			if (!menuListView.IsShown)
 			{
 				menu.FnToggleMenu(menuListView);
 			}
@@ -289,10 +288,10 @@ namespace com.ralrira.calrarex.manager
 		/// the id argument is not used, every call posts with id 0 and so replaces the previous
 		/// one.
 		/// </summary>
-		public static void SetNotification(string titel, string text, string action, int id = 0)
+		public static void SetNotification(string title, string text, string action, int id = 0)
 		{
-					var externalStorage = System.Environment.GetFolderPath(System.Environment.SpecialFolder.MyDocuments);
-					string dbPath = System.IO.Path.Combine(externalStorage, UILogic.DBName());
+					var documents = System.Environment.GetFolderPath(System.Environment.SpecialFolder.MyDocuments);
+					string dbPath = System.IO.Path.Combine(documents, UILogic.DBName());
 					// Makes sure the NotificationMessage table exists before the repository
 					// inserts into it; a creation failure is returned as text and not checked.
 					createDatabase(dbPath);
@@ -313,7 +312,7 @@ namespace com.ralrira.calrarex.manager
 
             var notificationBuilder = new Notification.Builder(Application.Context)
 				.SetContentIntent(pendingIntent)
-				.SetContentTitle(titel)
+				.SetContentTitle(title)
 				.SetContentText(text)
 				.SetDefaults(NotificationDefaults.Sound)
 				.SetAutoCancel(true)
@@ -386,16 +385,16 @@ namespace com.ralrira.calrarex.manager
             }
 
 
-            Button btnLogin = FindViewById<Button>(Resource.Id.ctnSubmit);
-            Button register = FindViewById<Button>(Resource.Id.btnCancel);
+            Button btnSubmit = FindViewById<Button>(Resource.Id.ctnSubmit);
+            Button btnCancel = FindViewById<Button>(Resource.Id.btnCancel);
 
-            register.Click += (a, b) =>
+            btnCancel.Click += (a, b) =>
             {
                 this.StartActivity(typeof(MainActivity));
                 this.Finish();
             };
 
-            btnLogin.Click += async (a, b) =>
+            btnSubmit.Click += async (a, b) =>
             {
                 // Empty first name is not caught here but by the two-character name check below.
                 if (string.IsNullOrEmpty(editEmail.Text)
@@ -426,7 +425,7 @@ namespace com.ralrira.calrarex.manager
                     return;
                 }
 
-                btnLogin.Text = "Processing...";
+                btnSubmit.Text = "Processing...";
 
                 ConnectivityManager connectivityManager = (ConnectivityManager)GetSystemService(ConnectivityService);
                 NetworkInfo activeConnection = connectivityManager.ActiveNetworkInfo;
@@ -471,30 +470,25 @@ namespace com.ralrira.calrarex.manager
                     }
                     catch (Exception)
                     {
-                        btnLogin.Text = "SUBMIT";
+                        btnSubmit.Text = "SUBMIT";
                         Toast.MakeText(this, "Registration failed. Please try again later", ToastLength.Short).Show();
                         dialog.Dismiss();
                         return;
                     }
 
-                    var resp = response;
-
-                    string rawResult = resp.Content.ReadAsStringAsync().Result;
+                    string rawResult = response.Content.ReadAsStringAsync().Result;
 
                     // The body is parsed before the status is checked; on failure result may be
                     // null or partial, but it is only read in the success branch.
                     var result = JsonConvert.DeserializeObject<PersonModel>(rawResult);
 
-                    var res = resp.Content.ReadAsStringAsync().Result;
-
-                    if (resp.IsSuccessStatusCode)
+                    if (response.IsSuccessStatusCode)
                     {
-                        Person db = new Person();
                         IRepository<Person> _repo = new Repository<Person>();
 
                         // The app keeps a single local Person row: the first one is updated, or a
                         // new one inserted when none exists.
-                        profile = _repo.Get<Person>().FirstOrDefault();
+                        profile = _repo.Get().FirstOrDefault();
 
                         if (profile != null)
                         {
@@ -505,22 +499,22 @@ namespace com.ralrira.calrarex.manager
                             profile.Email = result.Email;
                             // A non-empty activation code from the server marks the profile as
                             // activated.
-                            profile.Activated = string.IsNullOrEmpty(result.ActivationCode) ? false : true;
+                            profile.Activated = !string.IsNullOrEmpty(result.ActivationCode);
 
                             _repo.Update(profile);
                         }
                         else
                         {
-                            db = new Person();
-                            db.FirstName = result.FirstName;
-                            db.PersonId = result.Id;
-                            db.LastName = result.LastName;
-                            db.Mobile = result.Mobile;
-                            db.Email = result.Email;
-                            db.DeviceId = "";
-                            db.Activated = false;
-                            db.Token = "";
-                            _repo.Insert(db);
+                            var newProfile = new Person();
+                            newProfile.FirstName = result.FirstName;
+                            newProfile.PersonId = result.Id;
+                            newProfile.LastName = result.LastName;
+                            newProfile.Mobile = result.Mobile;
+                            newProfile.Email = result.Email;
+                            newProfile.DeviceId = "";
+                            newProfile.Activated = false;
+                            newProfile.Token = "";
+                            _repo.Insert(newProfile);
                         }
 
                         // Device registration runs in the background service; failure to start it
@@ -535,14 +529,14 @@ namespace com.ralrira.calrarex.manager
                         }
 
                         Toast.MakeText(this, "Registration process completed!", ToastLength.Short).Show();
-                        btnLogin.Text = "SUBMIT";
+                        btnSubmit.Text = "SUBMIT";
                         this.StartActivity(typeof(MainActivity));
                         this.Finish();
                     }
                     else
                     {
 
-                        btnLogin.Text = "SUBMIT";
+                        btnSubmit.Text = "SUBMIT";
                         Toast.MakeText(this, "Registration failed. Please try again later", ToastLength.Short).Show();
                     }
 
@@ -551,9 +545,8 @@ namespace com.ralrira.calrarex.manager
                 }
                 else
                 {
-                    btnLogin.Text = "SUBMIT";
-                    Toast t = Toast.MakeText(this, "No active internet connection found. Please make sure you are connected to internet", ToastLength.Short);
-                    t.Show();
+                    btnSubmit.Text = "SUBMIT";
+                    Toast.MakeText(this, "No active internet connection found. Please make sure you are connected to internet", ToastLength.Short).Show();
                 }
             };	
         }
@@ -590,7 +583,7 @@ namespace com.ralrira.calrarex.manager
             Point size = new Point();
             display.GetSize(size);
             intDisplayWidth = size.X;
-            intDisplayWidth = intDisplayWidth - (int)(intDisplayWidth / 3);
+            intDisplayWidth = intDisplayWidth - (intDisplayWidth / 3);
             using (var menuListLayoutParams = (RelativeLayout.LayoutParams)menuListView.LayoutParameters)
             {
                 menuListLayoutParams.Width = intDisplayWidth;
@@ -642,7 +635,7 @@ namespace com.ralrira.calrarex.manager
 
         private void GestureLeft()
         {
-            if ((!menuListView.IsShown))
+            if (!menuListView.IsShown)
             {
                 menu.FnToggleMenu(menuListView);
             }
@@ -718,20 +711,19 @@ namespace com.ralrira.calrarex.manager
             if (UILogic.IsLoggedUser())
             {
                 // The hardware serial is sent as deviceId and stored locally alongside the token.
-                string codeId = Build.Serial;
-                var profile = UILogic.GetLoggedUser();
+                string serial = Build.Serial;
 
                 HttpClient client = new HttpClient();
                 IRepository<Person> _repo = new Repository<Person>();
-                var item = _repo.Get<Person>().FirstOrDefault();
+                var item = _repo.Get().FirstOrDefault();
 
                 // Blocking on Result is acceptable here because IntentService runs this on a
                 // worker thread, not the UI thread.
-                var response = client.GetAsync(string.Format("{0}/api/person/RegisterDevice?personId={1}&code={2}&deviceId={3}", UILogic.BaseURL(), item.PersonId, token, codeId)).Result;
+                var response = client.GetAsync(string.Format("{0}/api/person/RegisterDevice?personId={1}&code={2}&deviceId={3}", UILogic.BaseURL(), item.PersonId, token, serial)).Result;
                 if (response.IsSuccessStatusCode)
                 {
                     item.Token = token;
-                    item.DeviceId = codeId;
+                    item.DeviceId = serial;
                     _repo.Update(item);
                     // On success the user gets a local notification, which also lands in the
                     // stored message list with action "notify".

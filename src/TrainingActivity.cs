@@ -35,7 +35,7 @@ namespace com.ralrira.calrarex.manager
         int intDisplayWidth;
         bool isSingleTapFired;
 
-        TextView txtActionBarText, txtPageName, txtDescription;
+        TextView txtActionBarText, txtDescription;
         ImageView btnDescExpander;
 
         IRepository<Questionnaire> _repo3 = new Repository<Questionnaire>();

@@ -27,7 +27,6 @@ namespace com.ralrira.calrarex.manager
         private int intDisplayWidth;
         private bool isSingleTapFired = false;
         private TextView txtActionBarText;
-        private TextView txtPageName;
 
         private TextView txtDescription;
         private ImageView btnDescExpander;

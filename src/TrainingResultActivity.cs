@@ -35,7 +35,6 @@ namespace com.ralrira.calrarex.manager
         int intDisplayWidth;
         bool isSingleTapFired;
         TextView txtActionBarText;
-        TextView txtPageName;
         TextView txtDescription;
         ImageView btnDescExpander;
 

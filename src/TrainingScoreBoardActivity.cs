@@ -29,7 +29,6 @@ namespace com.ralrira.calrarex.manager
         private bool isSingleTapFired = false;
 
         private TextView txtActionBarText = null;
-        private TextView txtPageName = null;
         private TextView txtDescription = null;
         private ImageView btnDescExpander = null;
 
