@@ -52,8 +52,8 @@ namespace com.ralrira.calrarex.manager
             FnBindMenu();
 
             ListView list = FindViewById<ListView>(Resource.Id.viewSwitcher2);
-            var data = _repo.Get<Training>().ToList();
-            var counter = _repo2.Get<PersonTrainingAttempt>().Where(x => x.Completed.Equals(true)).ToList().Count();
+            var data = _repo.Get();
+            var counter = _repo2.Get().Count(x => x.Completed.Equals(true));
             if (counter > 0 && counter % 5 == 0)
             {
                 try
@@ -62,12 +62,11 @@ namespace com.ralrira.calrarex.manager
                 }
                 catch { }
             }
-            if (data.ToList().Count.Equals(0))
+            if (data.Count.Equals(0))
             {
-                var t = Toast.MakeText(Application.Context, "Syncing tests to the device, you wil get confirmation once done.", ToastLength.Short);
-                t.Show();
+                Toast.MakeText(Application.Context, "Syncing tests to the device, you wil get confirmation once done.", ToastLength.Short).Show();
             }
-            var items = data.Select((b, i) => new TrainingModel()
+            var items = data.Select(b => new TrainingModel()
             {
                 Id = b.Id,
                 Title = b.Title,
@@ -76,7 +75,7 @@ namespace com.ralrira.calrarex.manager
                 Attempt = _repo2.Get().Count(x => x.TrainingId.Equals(b.Id)),
             }).ToList();
             items = items.Where(x => x.QuestionCount > 0).ToList();
-            var adapter = new TrainingAdapter(this, items.ToList());
+            var adapter = new TrainingAdapter(this, items);
             list.Adapter = adapter;
             list.ItemClick += List_ItemClick;
 
@@ -110,7 +109,7 @@ namespace com.ralrira.calrarex.manager
                     }
                     if (result > 0)
                     {
-                        data = _repo.Get<Training>().ToList();
+                        data = _repo.Get();
                         items = data.Select(b => new TrainingModel()
                         {
                             Id = b.Id,
@@ -120,15 +119,14 @@ namespace com.ralrira.calrarex.manager
                             Attempt = _repo2.Get().Count(x => x.TrainingId.Equals(b.Id)),
                         }).ToList();
                         items = items.Where(x => x.QuestionCount > 0).ToList();
-                        adapter = new TrainingAdapter(this, items.ToList());
+                        adapter = new TrainingAdapter(this, items);
                         list.Adapter = adapter;
                     }
                     dialog.Dismiss();
                 }
                 else
                 {
-                    Toast t = Toast.MakeText(this, "No active internet connection found. Please make sure you are connected to internet", ToastLength.Short);
-                    t.Show();
+                    Toast.MakeText(this, "No active internet connection found. Please make sure you are connected to internet", ToastLength.Short).Show();
                 }
             };
         }
@@ -144,7 +142,7 @@ namespace com.ralrira.calrarex.manager
         private async void List_ItemClick(object sender, AdapterView.ItemClickEventArgs e)
         {
 
-            var counter = _repo2.Get().Where(x => x.Completed.Equals(true)).ToList().Count();
+            var counter = _repo2.Get().Count(x => x.Completed.Equals(true));
 
             if (!UILogic.IsLoggedUser() && counter > 0)
             {
@@ -161,10 +159,9 @@ namespace com.ralrira.calrarex.manager
             }
 
             int trainingId = Convert.ToInt32(e.Id);
-            var data = _repo.Get().ToList();
-            var audit = data.FirstOrDefault(x => x.Id.Equals(trainingId));
+            var training = _repo.Get().FirstOrDefault(x => x.Id.Equals(trainingId));
 
-            if (!audit.Free)
+            if (!training.Free)
             {
                 var person = UILogic.GetLoggedUser();
                 if (person == null || person.Activated.Equals(false))
@@ -176,12 +173,12 @@ namespace com.ralrira.calrarex.manager
                     {
                         using var client = new HttpClient();
 
-                        PostDataResult jsonoutput;
+                        PostDataResult activation;
                         try
                         {
-                            using var request = await client.GetAsync(UILogic.BaseURL() + "/api/person/ActivationProcess");
-                            var response = await request.Content.ReadAsStringAsync();
-                            jsonoutput = JsonConvert.DeserializeObject<PostDataResult>(response);
+                            using var response = await client.GetAsync(UILogic.BaseURL() + "/api/person/ActivationProcess");
+                            var body = await response.Content.ReadAsStringAsync();
+                            activation = JsonConvert.DeserializeObject<PostDataResult>(body);
                         }
                         catch (Exception)
                         {
@@ -190,7 +187,7 @@ namespace com.ralrira.calrarex.manager
                         }
 
                         AlertDialog.Builder alert = new AlertDialog.Builder(this);
-                        alert.SetMessage(jsonoutput.Message);
+                        alert.SetMessage(activation.Message);
                         alert.SetNeutralButton("Okay", (a, b) =>
                         {
                             return;
@@ -200,30 +197,29 @@ namespace com.ralrira.calrarex.manager
                     }
                     else
                     {
-                        Toast t = Toast.MakeText(this, "No active internet connection found. Please make sure you are connected to internet", ToastLength.Short);
-                        t.Show();
+                        Toast.MakeText(this, "No active internet connection found. Please make sure you are connected to internet", ToastLength.Short).Show();
                         return;
                     }
                 }
             }
 
-            var training = _repo2.Get().FirstOrDefault(x => x.TrainingId.Equals(audit.Id) && x.Completed.Equals(false));
-            if (training == null)
+            var attempt = _repo2.Get().FirstOrDefault(x => x.TrainingId.Equals(training.Id) && x.Completed.Equals(false));
+            if (attempt == null)
             {
-                PersonTraining pa = new PersonTraining();
-                pa.AttemptNumber = _repo2.Get().Count(x => x.TrainingId.Equals(audit.Id)) + 1; // +1 for new attempt
-                pa.TokenId = Guid.NewGuid();
-                pa.TrainingId = audit.Id;
-                pa.Score = 0;
-                pa.Completed = false;
-                pa.DateCreated = DateTime.Now;
-                _repo2.Insert(pa);
+                PersonTraining newAttempt = new PersonTraining();
+                newAttempt.AttemptNumber = _repo2.Get().Count(x => x.TrainingId.Equals(training.Id)) + 1; // +1 for new attempt
+                newAttempt.TokenId = Guid.NewGuid();
+                newAttempt.TrainingId = training.Id;
+                newAttempt.Score = 0;
+                newAttempt.Completed = false;
+                newAttempt.DateCreated = DateTime.Now;
+                _repo2.Insert(newAttempt);
             }
 
-            training = _repo2.Get().FirstOrDefault(x => x.TrainingId.Equals(audit.Id) && x.Completed.Equals(false)); // continue in-progress attempt
+            attempt = _repo2.Get().FirstOrDefault(x => x.TrainingId.Equals(training.Id) && x.Completed.Equals(false)); // continue in-progress attempt
 
             Intent myIntent = new Intent(this, typeof(CompleteTrainingActivity));
-            myIntent.PutExtra("trainingId", training.Id.ToString());
+            myIntent.PutExtra("trainingId", attempt.Id.ToString());
             this.StartActivity(myIntent); 
         }
 
@@ -247,11 +243,11 @@ namespace com.ralrira.calrarex.manager
             intDisplayWidth = size.X;
             intDisplayWidth -= intDisplayWidth / 3;
 
-            using (RelativeLayout.LayoutParams linearLayoutParam = (RelativeLayout.LayoutParams)menuListView.LayoutParameters)
+            using (RelativeLayout.LayoutParams menuListLayoutParams = (RelativeLayout.LayoutParams)menuListView.LayoutParameters)
             {
-                linearLayoutParam.Width = intDisplayWidth;
-                linearLayoutParam.Height = ViewGroup.LayoutParams.MatchParent;
-                menuListView.LayoutParameters = linearLayoutParam;
+                menuListLayoutParams.Width = intDisplayWidth;
+                menuListLayoutParams.Height = ViewGroup.LayoutParams.MatchParent;
+                menuListView.LayoutParameters = menuListLayoutParams;
             }
 
 
