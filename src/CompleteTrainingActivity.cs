@@ -62,21 +62,21 @@ namespace com.ralrira.calrarex.manager
 
             int questionId = 0;
 
-            IRepository<PersonTraining> _audit = new Repository<PersonTraining>();
-            IRepository<Training> _auditTypes = new Repository<Training>();
+            IRepository<PersonTraining> repoPersonTraining = new Repository<PersonTraining>();
+            IRepository<Training> repoTraining = new Repository<Training>();
             IRepository<PersonTrainingAttempt> _answer = new Repository<PersonTrainingAttempt>();
             IRepository<Questionnaire> _q = new Repository<Questionnaire>();
             IRepository<QuestionnaireAnswerOption> _a = new Repository<QuestionnaireAnswerOption>();
 
-            PersonTraining auditItem = _audit.Get(x => x.Id.Equals(_trainingId)).FirstOrDefault();
-            Training _auditHeader = _auditTypes.Get(x => x.Id.Equals(auditItem.TrainingId)).FirstOrDefault();
+            PersonTraining attempt = repoPersonTraining.Get(x => x.Id.Equals(_trainingId)).FirstOrDefault();
+            Training training = repoTraining.Get(x => x.Id.Equals(attempt.TrainingId)).FirstOrDefault();
 
             List<int> Ids = _answer.Get(x => x.PersonTrainingId.Equals(_trainingId)).Select(x => x.QuestionnaireId).ToList();
 
 
-            List<Questionnaire> questions = _q.Get(x => x.TrainingId.Equals(_auditHeader.Id)).ToList();
+            List<Questionnaire> questions = _q.Get(x => x.TrainingId.Equals(training.Id)).ToList();
             var total = questions;
-            persontrainingId = auditItem.Id;
+            persontrainingId = attempt.Id;
             // Keeps only questions with no saved attempt, in random order from sorting on fresh
             // Guids. Only the first is shown, so each visit picks a random remaining question.
             questions = questions.Where(x => !Ids.Contains(x.Id)).OrderBy(x => System.Guid.NewGuid()).ToList();
@@ -86,7 +86,6 @@ namespace com.ralrira.calrarex.manager
 
                 questionId = question.Id;
                 actualQuestion.Text = question.Question;
-                questionId = question.Id;
                 // The page is answered count plus one over all questions of the training. For
                 // example, 3 answered of 10 gives "4/10".
                 var currentPage = Ids.Count() + 1;
@@ -97,19 +96,19 @@ namespace com.ralrira.calrarex.manager
                 {
                     try
                     {
-                        string file = System.Environment.GetFolderPath(System.Environment.SpecialFolder.Personal);
-                        string carImagesPath = System.IO.Path.Combine(file, "K53_Images");
-                        string Image_Path = System.IO.Path.Combine(carImagesPath, question.QuestionImage);
+                        string personal = System.Environment.GetFolderPath(System.Environment.SpecialFolder.Personal);
+                        string imagesPath = System.IO.Path.Combine(personal, "K53_Images");
+                        string imagePath = System.IO.Path.Combine(imagesPath, question.QuestionImage);
 
                         // A copy saved under the app's personal folder in K53_Images is decoded
                         // directly. Otherwise the image is fetched from the site's uploads path,
                         // with a local drawable shown until it loads.
-                        if (System.IO.File.Exists(Image_Path))
+                        if (System.IO.File.Exists(imagePath))
                         {
                             BitmapFactory.Options options = new BitmapFactory.Options();
                             options.InPreferredConfig = Bitmap.Config.Argb8888;
-                            Bitmap asyncBitmap = BitmapFactory.DecodeFile(Image_Path, options);
-                            image.SetImageBitmap(asyncBitmap);
+                            Bitmap bitmap = BitmapFactory.DecodeFile(imagePath, options);
+                            image.SetImageBitmap(bitmap);
                             
                         }
                         else
@@ -120,8 +119,7 @@ namespace com.ralrira.calrarex.manager
                     }
                     catch 
                     {
-                        Toast toast = Toast.MakeText(this, "Questions with diagrams requires an active internet connection.", ToastLength.Short);
-                        toast.Show();
+                        Toast.MakeText(this, "Questions with diagrams requires an active internet connection.", ToastLength.Short).Show();
                     }
                     image.Visibility = ViewStates.Visible;
                 }
@@ -132,11 +130,11 @@ namespace com.ralrira.calrarex.manager
             }
             else
             {
-                var _auditItem = _audit.Get(x => x.Id.Equals(auditItem.Id)).FirstOrDefault();
+                var savedAttempt = repoPersonTraining.Get(x => x.Id.Equals(attempt.Id)).FirstOrDefault();
 
-                if (_auditItem != null)
+                if (savedAttempt != null)
                 {
-                    var _ans = _answer.Get(x => x.PersonTrainingId.Equals(auditItem.Id)).ToList();
+                    var _ans = _answer.Get(x => x.PersonTrainingId.Equals(attempt.Id)).ToList();
 
                     int _correct = _ans.Count(x => x.Correct.Equals(true));
                     // The score is the percentage of correct rows among the saved attempts,
@@ -147,23 +145,23 @@ namespace com.ralrira.calrarex.manager
                     _score = _score * 100;
                     decimal _score1 = Math.Round(_score, 2);
 
-                    _auditItem.Completed = true;
-                    _auditItem.Correct = _correct;
-                    _auditItem.TotalQuestion = _ans.Count();
-                    _auditItem.Score = _score1;
+                    savedAttempt.Completed = true;
+                    savedAttempt.Correct = _correct;
+                    savedAttempt.TotalQuestion = _ans.Count();
+                    savedAttempt.Score = _score1;
 
-                    _audit.Update(_auditItem);
+                    repoPersonTraining.Update(savedAttempt);
 
 
                     var intent = new Intent(this, typeof(TrainingResultActivity));
-                    intent.PutExtra("trainingId", _auditItem.Id.ToString());
+                    intent.PutExtra("trainingId", savedAttempt.Id.ToString());
                     StartActivity(intent);
                     OverridePendingTransition(Resource.Animation.fade_in, Resource.Animation.fade_out);
                     Finish();
                 }
             }
 
-            txtHeader.Text = _auditHeader.Title;
+            txtHeader.Text = training.Title;
             // Options keep repository order, and the adapter below gets the same list. A checked
             // list position therefore indexes straight into answerOptions when Next is pressed.
             answerOptions = _a.Get().Where(x => x.QuestionnaireId.Equals(questionId)).ToList();
@@ -173,7 +171,7 @@ namespace com.ralrira.calrarex.manager
             FnBindMenu();
 
             list.ChoiceMode = ChoiceMode.Single;
-            var adapter = new AnswerAdapter(this, answerOptions.ToList());
+            var adapter = new AnswerAdapter(this, answerOptions);
             list.Adapter = adapter;
 
 
@@ -195,8 +193,7 @@ namespace com.ralrira.calrarex.manager
                 var checkedItemPosition = list.CheckedItemPosition;
                 if (checkedItemPosition < 0)
                 {
-                    Toast toast = Toast.MakeText(this, "Please select answer from the list", ToastLength.Short);
-                    toast.Show();
+                    Toast.MakeText(this, "Please select answer from the list", ToastLength.Short).Show();
                     button.Text = "NEXT";
                     return;
                 }
@@ -216,32 +213,32 @@ namespace com.ralrira.calrarex.manager
                             // An attempt already exists for this question in this training. It is
                             // overwritten with the new choice, and the run goes straight to
                             // scoring and results instead of the next question.
-                            var _answerId = _answer.Get(x => x.QuestionnaireId.Equals(questionId) && x.PersonTrainingId.Equals(auditItem.Id)).FirstOrDefault();
+                            var _answerId = _answer.Get(x => x.QuestionnaireId.Equals(questionId) && x.PersonTrainingId.Equals(attempt.Id)).FirstOrDefault();
                             if (_answerId != null)
                             {
                                 _answerId.QuestionnaireAnswerOptionId = selectedAnswer.Id;
                                 _answerId.Correct = selectedAnswer.Correct;
                                 _answer.Update(_answerId);
-                                var _auditItem = _audit.Get(x => x.Id.Equals(auditItem.Id)).FirstOrDefault();
-                                if (_auditItem != null)
+                                var savedAttempt = repoPersonTraining.Get(x => x.Id.Equals(attempt.Id)).FirstOrDefault();
+                                if (savedAttempt != null)
                                 {
-                                    var _ans = _answer.Get(x => x.PersonTrainingId.Equals(auditItem.Id)).ToList();
+                                    var _ans = _answer.Get(x => x.PersonTrainingId.Equals(attempt.Id)).ToList();
 
                                     int _correct = _ans.Count(x => x.Correct.Equals(true));
                                     decimal _score = Convert.ToDecimal(_correct) / Convert.ToDecimal(_ans.Count());
                                     _score = _score * 100;
                                     decimal _score1 = Math.Round(_score, 2);
                                     
-                                    _auditItem.Completed = true;
-                                    _auditItem.Correct = _correct;
-                                    _auditItem.TotalQuestion = _ans.Count();
-                                    _auditItem.Score = _score1;
+                                    savedAttempt.Completed = true;
+                                    savedAttempt.Correct = _correct;
+                                    savedAttempt.TotalQuestion = _ans.Count();
+                                    savedAttempt.Score = _score1;
 
-                                    _audit.Update(_auditItem);
+                                    repoPersonTraining.Update(savedAttempt);
 
 
                                     var intent = new Intent(this, typeof(TrainingResultActivity));
-                                    intent.PutExtra("trainingId", auditItem.Id.ToString());
+                                    intent.PutExtra("trainingId", attempt.Id.ToString());
                                     StartActivity(intent);
                                     OverridePendingTransition(Resource.Animation.fade_in, Resource.Animation.fade_out);
                                     Finish();
@@ -253,12 +250,12 @@ namespace com.ralrira.calrarex.manager
                                 _answer1.QuestionnaireAnswerOptionId = selectedAnswer.Id;
                                 _answer1.Correct = selectedAnswer.Correct;
                                 _answer1.QuestionnaireId = questionId;
-                                _answer1.PersonTrainingId = auditItem.Id;
+                                _answer1.PersonTrainingId = attempt.Id;
                                 _answer.Insert(_answer1);
                                 // Re-reads questions and answered ids after the insert, so the
                                 // just-saved answer counts when deciding whether any question
                                 // remains.
-                                questions = _q.Get(x => x.TrainingId.Equals(_auditHeader.Id)).ToList();
+                                questions = _q.Get(x => x.TrainingId.Equals(training.Id)).ToList();
                                 Ids = _answer.Get(x => x.PersonTrainingId.Equals(_trainingId)).Select(x => x.QuestionnaireId).ToList();
                                 questions = questions.Where(x => !Ids.Contains(x.Id)).ToList();
                                 if (questions.Count > 0)
@@ -267,34 +264,34 @@ namespace com.ralrira.calrarex.manager
                                     // again. The new instance then picks another unanswered
                                     // question at random.
                                     var intent = new Intent(this, typeof(CompleteTrainingActivity));
-                                    intent.PutExtra("trainingId", auditItem.Id.ToString());
+                                    intent.PutExtra("trainingId", attempt.Id.ToString());
                                     StartActivity(intent);
                                     OverridePendingTransition(Resource.Animation.fade_in, Resource.Animation.fade_out);
                                     Finish();
                                 }
                                 else
                                 {
-                                    var _auditItem = _audit.Get(x => x.Id.Equals(auditItem.Id)).FirstOrDefault();
-                                    if (_auditItem != null)
+                                    var savedAttempt = repoPersonTraining.Get(x => x.Id.Equals(attempt.Id)).FirstOrDefault();
+                                    if (savedAttempt != null)
                                     {
                                         // we need questions that has has been answered.
-                                        var _ans = _answer.Get(x => x.PersonTrainingId.Equals(auditItem.Id)).ToList();
+                                        var _ans = _answer.Get(x => x.PersonTrainingId.Equals(attempt.Id)).ToList();
 
                                         int _correct = _ans.Count(x => x.Correct.Equals(true));
                                         decimal _score = Convert.ToDecimal(_correct) / Convert.ToDecimal(_ans.Count());
                                         _score = _score * 100;
                                         decimal _score1 = Math.Round(_score, 2);
 
-                                        _auditItem.Completed = true;
-                                        _auditItem.Correct = _correct;
-                                        _auditItem.TotalQuestion = _ans.Count();
-                                        _auditItem.Score = _score1;
+                                        savedAttempt.Completed = true;
+                                        savedAttempt.Correct = _correct;
+                                        savedAttempt.TotalQuestion = _ans.Count();
+                                        savedAttempt.Score = _score1;
 
-                                        _audit.Update(_auditItem);
+                                        repoPersonTraining.Update(savedAttempt);
 
 
                                         var intent = new Intent(this, typeof(TrainingResultActivity));
-                                        intent.PutExtra("trainingId", _auditItem.Id.ToString());
+                                        intent.PutExtra("trainingId", savedAttempt.Id.ToString());
                                         StartActivity(intent);
                                         OverridePendingTransition(Resource.Animation.fade_in, Resource.Animation.fade_out);
                                         Finish();
@@ -347,7 +344,7 @@ namespace com.ralrira.calrarex.manager
 
         private void List_ItemClick(object sender, AdapterView.ItemClickEventArgs e)
         {
-            var _answerId = int.Parse(e.Id.ToString());
+            var _answerId = Convert.ToInt32(e.Id);
             selectedAnswer = answerOptions.FirstOrDefault(x => x.Id.Equals(_answerId));
         }
         private List<QuestionnaireAnswerOption> answerOptions = new List<QuestionnaireAnswerOption>();
