@@ -44,7 +44,7 @@ namespace com.ralrira.calrarex.manager
             var TrainingAttemptsList = FindViewById<ListView>(Resource.Id.TrainingAttempts_List);
 
             // Only finished attempts are listed.
-            List<PersonTraining> auditList = _repo2.Get<PersonTraining>().Where(x => x.Completed.Equals(true)).ToList();
+            List<PersonTraining> attempts = _repo2.Get().Where(x => x.Completed.Equals(true)).ToList();
 
             // A filter that is not a number is ignored and every finished attempt stays listed.
             try
@@ -55,7 +55,7 @@ namespace com.ralrira.calrarex.manager
                 int filterId = Convert.ToInt32(_filterId);
                 if (filterId > 0)
                 {
-                    auditList = auditList.Where(x => x.TrainingId.Equals(filterId)).ToList();
+                    attempts = attempts.Where(x => x.TrainingId.Equals(filterId)).ToList();
                 }
             }
             catch
@@ -63,7 +63,7 @@ namespace com.ralrira.calrarex.manager
 
             }
 
-            List<TrainingAttemptModel> dataList = auditList.Select(b => new TrainingAttemptModel
+            List<TrainingAttemptModel> dataList = attempts.Select(b => new TrainingAttemptModel
             {
                 Id = b.Id,
                 Title = _repo.Get().Where(x => x.Id.Equals(b.TrainingId)).FirstOrDefault().Title,
@@ -73,7 +73,7 @@ namespace com.ralrira.calrarex.manager
                 Score = b.Score
             }).ToList();
 
-            TrainingAttemptAdapter listAdapter = new TrainingAttemptAdapter(this, dataList.ToList());
+            TrainingAttemptAdapter listAdapter = new TrainingAttemptAdapter(this, dataList);
             TrainingAttemptsList.Adapter = listAdapter;
 
             TrainingAttemptsList.ItemClick += List_ItemClick;

@@ -54,15 +54,15 @@ namespace com.ralrira.calrarex.manager
             IRepository<PersonTraining> _repo2 = new Repository<PersonTraining>();
             // The attempt is read before the course title can be shown, since only the attempt
             // holds the TrainingId.
-            PersonTraining auditItem = _repo2.Get<PersonTraining>(x => x.Id.Equals(trainingId)).FirstOrDefault();
+            PersonTraining attempt = _repo2.Get(x => x.Id.Equals(trainingId)).FirstOrDefault();
 
             IRepository<Training> _repo = new Repository<Training>();
-            Training trainingItem = _repo.Get<Training>(x => x.Id.Equals(auditItem.TrainingId)).FirstOrDefault();
+            Training trainingItem = _repo.Get(x => x.Id.Equals(attempt.TrainingId)).FirstOrDefault();
 
             TrainingAttemptsTitle.Text = trainingItem.Title;
-            TrainingAttemptsDate.Text = auditItem.DateCreated.ToString("dd MMM yyyy HH:mm");
+            TrainingAttemptsDate.Text = attempt.DateCreated.ToString("dd MMM yyyy HH:mm");
             // Shows percent then correct over total, for example "80 % (8/10)".
-            TrainingAttemptsScore.Text = string.Format("{0} % ({1}/{2})", auditItem.Score, auditItem.Correct, auditItem.TotalQuestion);
+            TrainingAttemptsScore.Text = string.Format("{0} % ({1}/{2})", attempt.Score, attempt.Correct, attempt.TotalQuestion);
             
 
 
@@ -70,11 +70,11 @@ namespace com.ralrira.calrarex.manager
 
             // Score bands: below 50 is red, 50 to 75 inclusive is blue, above 75 is dark green;
             // for example 75 is blue and 76 is green.
-            if (auditItem.Score < 50)
+            if (attempt.Score < 50)
             {
                 TrainingAttemptsScore.SetTextColor(Color.Red);
             }
-            else if(auditItem.Score >= 50 && auditItem.Score <= 75){
+            else if(attempt.Score >= 50 && attempt.Score <= 75){
                 TrainingAttemptsScore.SetTextColor(Color.Blue);
             }
             else{
@@ -87,11 +87,11 @@ namespace com.ralrira.calrarex.manager
 
 
             IRepository<PersonTrainingAttempt> _repo4 = new Repository<PersonTrainingAttempt>();
-            List<PersonTrainingAttempt> trainingAttempts = _repo4.Get<PersonTrainingAttempt>().Where(x => x.PersonTrainingId.Equals(auditItem.Id)).ToList();
+            List<PersonTrainingAttempt> trainingAttempts = _repo4.Get().Where(x => x.PersonTrainingId.Equals(attempt.Id)).ToList();
 
             IRepository<Questionnaire> _repo3 = new Repository<Questionnaire>();
-            List<Questionnaire> _questionnaire = _repo3.Get<PersonTrainingAttempt>()
-                    .Where(x => x.TrainingId.Equals(auditItem.TrainingId))
+            List<Questionnaire> _questionnaire = _repo3.Get()
+                    .Where(x => x.TrainingId.Equals(attempt.TrainingId))
                     .ToList();
 
             // Only answer options of this course's questions are loaded, keyed by these question
@@ -99,7 +99,7 @@ namespace com.ralrira.calrarex.manager
             List<int> qIds = _questionnaire.Select(x => x.Id).ToList();
 
             IRepository<QuestionnaireAnswerOption> _repo5 = new Repository<QuestionnaireAnswerOption>();
-            List<QuestionnaireAnswerOption> answerOptions = _repo5.Get<QuestionnaireAnswerOption>().Where(x => qIds.Contains(x.QuestionnaireId)).ToList();
+            List<QuestionnaireAnswerOption> answerOptions = _repo5.Get().Where(x => qIds.Contains(x.QuestionnaireId)).ToList();
 
             // Each answered question is joined to its question, then to the option the learner
             // picked; an attempt row with no matching question or option is dropped from the list.
@@ -118,7 +118,7 @@ namespace com.ralrira.calrarex.manager
             ).ToList();
 
 
-            TrainingAttemptAnswerAdapter listAdapter = new TrainingAttemptAnswerAdapter(this, dataList.ToList());
+            TrainingAttemptAnswerAdapter listAdapter = new TrainingAttemptAnswerAdapter(this, dataList);
             TrainingAttemptsAnswersList.Adapter = listAdapter;
 
         }

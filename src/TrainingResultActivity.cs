@@ -69,10 +69,10 @@ namespace com.ralrira.calrarex.manager
             IRepository<Training> repoTraining = new Repository<Training>();
             IRepository<PersonTrainingAttempt> repoPersonTrainingAttempt = new Repository<PersonTrainingAttempt>();
 
-            // Compares Id with the string extra, not with the parsed trainingId. A null auditItem
+            // Compares Id with the string extra, not with the parsed trainingId. A null attempt
             // here makes the next line throw.
-            var auditItem = repoPersonTraining.Get(x => x.Id.Equals(_trainingId)).FirstOrDefault();
-            var item = repoTraining.Get(x => x.Id.Equals(auditItem.TrainingId)).FirstOrDefault();
+            var attempt = repoPersonTraining.Get(x => x.Id.Equals(_trainingId)).FirstOrDefault();
+            var item = repoTraining.Get(x => x.Id.Equals(attempt.TrainingId)).FirstOrDefault();
 
          
 
@@ -83,12 +83,12 @@ namespace com.ralrira.calrarex.manager
             var totalCorrectAnswer = listResult.Count(x => x.Correct.Equals(true));
 
             // With no attempt rows the percentage is 0.
-            decimal doubleval = listResult.Count > 0 ? Convert.ToDecimal(totalCorrectAnswer) / Convert.ToDecimal(listResult.Count) : 0;
-            doubleval = doubleval * 100;
+            decimal percentage = listResult.Count > 0 ? Convert.ToDecimal(totalCorrectAnswer) / Convert.ToDecimal(listResult.Count) : 0;
+            percentage = percentage * 100;
 
             // Rounds to two places, so 2 of 3 correct gives 66.666… and then 66.67. The same
             // rounded value is shown and also sent as Score.
-            decimal rounded = Math.Round(doubleval, 2);
+            decimal rounded = Math.Round(percentage, 2);
 
             lblpercentage.Text = string.Format(": {0} %", rounded);
             lbltotalqstn.Text = string.Format(": {0}", listResult.Count);
@@ -116,7 +116,7 @@ namespace com.ralrira.calrarex.manager
                     p.PersonId = 0;
                 }
 
-                p.AttemptNumber = auditItem.AttemptNumber;
+                p.AttemptNumber = attempt.AttemptNumber;
                 p.Score = rounded;
                 p.DateCreated = System.DateTime.Now;
                 p.TotalQuestion = listResult.Count;
@@ -124,18 +124,12 @@ namespace com.ralrira.calrarex.manager
 
                 // Starts the upload without waiting for it. The detail screen below opens at once,
                 // whether or not the upload succeeds.
-                Task.Factory.StartNew(async () =>
-                {
-
-                    var response = await UploadeResultToServer(p);
-
-                    return response;
-                });
+                Task.Factory.StartNew(() => UploadResultToServer(p));
 
                 // Opens the detailed results automatically as soon as this screen is created. The
                 // Result button below opens the same screen again.
                 Intent intent = new Intent(this, typeof(TrainingAttemptResultActivity));
-                intent.PutExtra("trainingId", auditItem.Id.ToString());
+                intent.PutExtra("trainingId", attempt.Id.ToString());
                 StartActivity(intent);
 
             }
@@ -148,7 +142,7 @@ namespace com.ralrira.calrarex.manager
             {
 
                 Intent intent = new Intent(this, typeof(TrainingAttemptResultActivity));
-                intent.PutExtra("trainingId", auditItem.Id.ToString());
+                intent.PutExtra("trainingId", attempt.Id.ToString());
                 StartActivity(intent);
 
             };
@@ -168,7 +162,7 @@ namespace com.ralrira.calrarex.manager
         /// Always returns 1, whether the post succeeds or not. Any failure is swallowed, and the
         /// server response is not read.
         /// </summary>
-        public async static Task<int> UploadeResultToServer(PersonTrainingDTO p)
+        public async static Task<int> UploadResultToServer(PersonTrainingDTO p)
         {
             try
             {
@@ -215,9 +209,9 @@ namespace com.ralrira.calrarex.manager
         private void FnInitialization()
         {
             gestureListener = new GestureListener();
-            gestureListener.LeftEvent += new Action(GestureLeft);
-            gestureListener.RightEvent += new Action(GestureRight);
-            gestureListener.SingleTapEvent += new Action(SingleTap);
+            gestureListener.LeftEvent += GestureLeft;
+            gestureListener.RightEvent += GestureRight;
+            gestureListener.SingleTapEvent += SingleTap;
             gestureDetector = new GestureDetector(this, gestureListener);
 
 
@@ -237,11 +231,11 @@ namespace com.ralrira.calrarex.manager
 
             // Casting to RelativeLayout.LayoutParams assumes the menu list's parent is a
             // RelativeLayout. Any other parent makes the cast throw.
-            using (var _LayoutParameter = (RelativeLayout.LayoutParams)menuListView.LayoutParameters)
+            using (var menuListLayoutParams = (RelativeLayout.LayoutParams)menuListView.LayoutParameters)
             {
-                _LayoutParameter.Width = intDisplayWidth;
-                _LayoutParameter.Height = ViewGroup.LayoutParams.MatchParent;
-                menuListView.LayoutParameters = _LayoutParameter;
+                menuListLayoutParams.Width = intDisplayWidth;
+                menuListLayoutParams.Height = ViewGroup.LayoutParams.MatchParent;
+                menuListView.LayoutParameters = menuListLayoutParams;
             }
         }
 

@@ -53,21 +53,21 @@ namespace com.ralrira.calrarex.manager
             pageTitle.Text = "TEST SCORE BOARD";
 
             ListView ScoreList = FindViewById<ListView>(Resource.Id.lstAudits);
-            List<Training> Trainings = _repo.Get<Training>().ToList<Training>();
+            List<Training> trainings = _repo.Get();
             // Each test reads the PersonTraining rows up to three times. The Count check makes
             // sure FirstOrDefault is never null when .Score is read. A test with no attempts shows
             // score 0 and attempt 0.
-            List<TrainingScoreBoardModel> resultList = Trainings.Select(x =>
+            List<TrainingScoreBoardModel> resultList = trainings.Select(x =>
             new TrainingScoreBoardModel
             {
                 Id = x.Id,
                 Title = x.Title,
                 Score = _repo2.Get().Count(p => p.TrainingId.Equals(x.Id)) > 0 ? _repo2.Get().Where(p => p.TrainingId.Equals(x.Id)).OrderByDescending(p => p.Score).FirstOrDefault().Score : decimal.Zero,
                 Attempt = _repo2.Get().Count(p => p.TrainingId.Equals(x.Id))
-            }).ToList<TrainingScoreBoardModel>();
-            var adapter = new com.ralrira.calrarex.manager.ListAdapters.TrainingScoreBoardAdapter(this, resultList.ToList<TrainingScoreBoardModel>());
+            }).ToList();
+            var adapter = new com.ralrira.calrarex.manager.ListAdapters.TrainingScoreBoardAdapter(this, resultList);
             ScoreList.Adapter = adapter;
-            ScoreList.ItemClick += List_ItemClick; ;
+            ScoreList.ItemClick += List_ItemClick;
         }
 
         public override void OnBackPressed()
@@ -75,18 +75,18 @@ namespace com.ralrira.calrarex.manager
             base.OnBackPressed();
             // Going back always opens MainActivity again and closes this screen, rather than only
             // returning to the previous one.
-            var activity = new Intent(this, typeof(MainActivity));
-            this.StartActivity(activity);
+            var intent = new Intent(this, typeof(MainActivity));
+            this.StartActivity(intent);
             this.Finish();
         }
 
         void List_ItemClick(object sender, AdapterView.ItemClickEventArgs e)
         {
-            var activity = new Intent(this, typeof(TrainingAttemptActivity));
+            var intent = new Intent(this, typeof(TrainingAttemptActivity));
             // The row id the adapter reports is passed as a string. TrainingAttemptActivity reads
             // it under the key "_filterId".
-            activity.PutExtra("_filterId", e.Id.ToString());
-            this.StartActivity(activity);
+            intent.PutExtra("_filterId", e.Id.ToString());
+            this.StartActivity(intent);
         }
 
         private void FnInitialization()
@@ -112,11 +112,11 @@ namespace com.ralrira.calrarex.manager
             // The menu takes two thirds of the screen width. For example, 1080 px gives 1080 - 360
             // = 720 px.
             intDisplayWidth = intDisplayWidth - (intDisplayWidth / 3);
-            using (RelativeLayout.LayoutParams objLinearLayoutParams2 = (RelativeLayout.LayoutParams)menuListView.LayoutParameters)
+            using (RelativeLayout.LayoutParams menuListLayoutParams = (RelativeLayout.LayoutParams)menuListView.LayoutParameters)
             {
-                objLinearLayoutParams2.Width = intDisplayWidth;
-                objLinearLayoutParams2.Height = ViewGroup.LayoutParams.MatchParent;
-                menuListView.LayoutParameters = objLinearLayoutParams2;
+                menuListLayoutParams.Width = intDisplayWidth;
+                menuListLayoutParams.Height = ViewGroup.LayoutParams.MatchParent;
+                menuListView.LayoutParameters = menuListLayoutParams;
             }
         }
 
