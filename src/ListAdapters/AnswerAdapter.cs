@@ -32,7 +32,7 @@ namespace com.ralrira.calrarex.manager.ListAdapters
         }
         public override View GetView(int position, View convertView, ViewGroup parent)
         {
-            QuestionnaireAnswerOption options = items[position];
+            QuestionnaireAnswerOption option = items[position];
             View view = convertView;
             if (view == null) // no view to re-use, create new
                 view = context.LayoutInflater.Inflate(Android.Resource.Layout.SimpleListItemSingleChoice, null);
@@ -40,7 +40,7 @@ namespace com.ralrira.calrarex.manager.ListAdapters
             var tVText = view.FindViewById<TextView>(Android.Resource.Id.Text1);
             tVText.SetTextColor(Color.Rgb(63, 63, 63));
             tVText.SetTextSize(ComplexUnitType.Dip, 16);
-            tVText.Text = options.AnswerText;
+            tVText.Text = option.AnswerText;
             tVText.SetPadding(15, 5, 0, 5);
             return view;
         }

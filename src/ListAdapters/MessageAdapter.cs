@@ -44,8 +44,8 @@ namespace com.ralrira.calrarex.manager.ListAdapters
             var lblDate = convertView.FindViewById<TextView>(Resource.Id.message_item_date);
             lblDate.Text = item.Date.ToString("dd MMM yyyy HH:mm:ss");
 
-            var lblImage = convertView.FindViewById<ImageView>(Resource.Id.message_item_image);
-            lblImage.SetImageResource(Resource.Drawable.messagedetail);
+            var imgMessage = convertView.FindViewById<ImageView>(Resource.Id.message_item_image);
+            imgMessage.SetImageResource(Resource.Drawable.messagedetail);
             return convertView;
         }
 

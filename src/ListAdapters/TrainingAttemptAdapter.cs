@@ -42,8 +42,8 @@ namespace com.ralrira.calrarex.manager.ListAdapters
             var lblNOQuestion = convertView.FindViewById<TextView>(Resource.Id.tainingattempt_NOQuestions);
             lblNOQuestion.Text = string.Format(": {0}", item.QuestionCount);
 
-            var lblCorrectnAanswer = convertView.FindViewById<TextView>(Resource.Id.tainingattempt_CorrectnAnswer);
-            lblCorrectnAanswer.Text = string.Format(": {0}", item.CorrectAnswer);
+            var lblCorrectAnswer = convertView.FindViewById<TextView>(Resource.Id.tainingattempt_CorrectnAnswer);
+            lblCorrectAnswer.Text = string.Format(": {0}", item.CorrectAnswer);
 
             var lblScore = convertView.FindViewById<TextView>(Resource.Id.tainingattempt_Score);
             // Score is printed as given with a percent sign, for example 75 becomes ": 75 %".

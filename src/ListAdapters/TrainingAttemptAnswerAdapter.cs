@@ -52,16 +52,16 @@ namespace com.ralrira.calrarex.manager.ListAdapters
             lblCorrectAnswer.Text = string.Format("CORRECT :\n{0}", item.CorrectAnswer);
 
 
-            var lblImage = convertView.FindViewById<ImageView>(Resource.Id.trainingattemptanswer_Status);
+            var imgStatus = convertView.FindViewById<ImageView>(Resource.Id.trainingattemptanswer_Status);
 
             // Both branches set an image so a recycled row never keeps the previous item's tick or
             // cross.
             if (item.Correct)
             {
-                lblImage.SetImageResource(Resource.Drawable.icontickblack);
+                imgStatus.SetImageResource(Resource.Drawable.icontickblack);
             }
             else {
-                lblImage.SetImageResource(Resource.Drawable.iconcrossblack);
+                imgStatus.SetImageResource(Resource.Drawable.iconcrossblack);
             }
             var imgQuestion = convertView.FindViewById<ImageView>(Resource.Id.trainingattemptanswer_image);
 
@@ -79,8 +79,8 @@ namespace com.ralrira.calrarex.manager.ListAdapters
                 if (System.IO.File.Exists(pathToImage))
                 {
                     BitmapFactory.Options bOptions = new BitmapFactory.Options { InPreferredConfig = Bitmap.Config.Argb8888 };
-                    Bitmap mydionasaur = BitmapFactory.DecodeFile(pathToImage, bOptions);
-                    imgQuestion.SetImageBitmap(mydionasaur);
+                    Bitmap bitmap = BitmapFactory.DecodeFile(pathToImage, bOptions);
+                    imgQuestion.SetImageBitmap(bitmap);
                 }
                 else {
                     // When no local copy exists the picture is loaded from the server's uploads

@@ -49,8 +49,8 @@ namespace com.ralrira.calrarex.manager.ListAdapters
             }
              
 
-            var lblNoofQuestion = convertView.FindViewById<TextView>(Resource.Id.trainingquestion_AttemptCount);
-            lblNoofQuestion.Text = string.Format("Attempts : {0}", item.Attempt);
+            var lblAttempt = convertView.FindViewById<TextView>(Resource.Id.trainingquestion_AttemptCount);
+            lblAttempt.Text = string.Format("Attempts : {0}", item.Attempt);
 
             return convertView;
         }
