@@ -7,7 +7,7 @@ namespace com.ralrira.calrarex.manager
     [Service(Exported = false), IntentFilter(new[] { "com.google.android.gms.iid.InstanceID" })]
     class MyInstanceIDListenerService : InstanceIDListenerService
     {
-        // RestartsRegistrationIntentService every time Play Services reports that the instance ID
+        // Restarts RegistrationIntentService every time Play Services reports that the instance ID
         // token changed.
         public override void OnTokenRefresh()
         {
